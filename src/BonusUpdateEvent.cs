@@ -1,0 +1,15 @@
+/// <summary>
+/// Carries no data; subscribers react to the type alone.
+/// </summary>
+public class BonusWillEndEvent
+{
+
+}
+
+/// <summary>
+/// Carries no data; subscribers react to the type alone.
+/// </summary>
+public class BonusEndEvent
+{
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public static class ClearNotificationWrapper {
+	public static void ClearAll()
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Carries no data; subscribers react to the type alone.
+/// </summary>
+public class HitEvent
+{
+
+}
