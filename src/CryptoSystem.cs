@@ -19,6 +19,8 @@ public class CryptoSystem : Singleton<CryptoSystem> {
         aes.KeySize = 256;
         aes.Mode = CipherMode.CBC;
         aes.Key = Encoding.UTF8.GetBytes(KeyLocal);
+        // A fixed IV, so a save encrypted by one instance decrypts in another.
+        aes.IV = new byte[16];
         return aes;
     }
 

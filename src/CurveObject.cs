@@ -109,8 +109,8 @@ public class CurveObject : MonoBehaviour
 
     public void HandleEvent(PauseEvent p_event)
     {
-        // StayPause resumes the loop sound; every other state pauses it.
-        if(p_event.m_state == PauseEvent.State.StayPause)
+        // Game (play goes on) resumes the loop sound; every other state pauses it.
+        if(p_event.m_state == PauseState.Game)
         {
             if (m_audioSource != null)
             {

@@ -91,7 +91,7 @@ public class MissionProgressionDisplay : MonoBehaviour
             GameController.Started &&
             !GameController.IsGameOver &&
             (Game.User.MissionCurrent.Data.m_type == MissionType.SessionWithTimer ||
-            (Game.User.MissionCurrent.Data.m_goal == MissionGoal.Time && Game.User.MissionCurrent.m_progression > 0))));
+            (Game.User.MissionCurrent.Data.m_goal == MissionGoal.Survive && Game.User.MissionCurrent.m_progression > 0))));
 
         if (Game.User.MissionCurrent != null && !Game.User.MissionCurrent.Finished && GameController.Started)
         {

@@ -292,7 +292,7 @@ public class MissionSystem : MonoBehaviour
             }
 
             // Time goals accrue only during live play, never while paused, resuming or over.
-            if (mission.Data.m_goal == MissionGoal.Time && 
+            if (mission.Data.m_goal == MissionGoal.Survive && 
                 GameController.Started && 
                 !GameController.IsPaused && 
                 !GameController.IsResuming &&

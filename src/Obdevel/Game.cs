@@ -498,7 +498,7 @@ public class GameController : MonoBehaviour {
     
     // Event
     public void HandleEvent(PauseEvent p_event) {
-        if(p_event.m_state == PauseState.Resume) {
+        if(p_event.m_state == PauseState.Game) {
             // The bonus loop resumes only if bonus time remains.
             if(PlayerController.BonusTime > 0) {
                 m_audioSource.UnPause();

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Events.UnityEvent and UnityAction: listeners added in code (Instantiate re-aims those inside the copy).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events {
+public delegate void UnityAction();
+public delegate void UnityAction<T0>(T0 p_arg0);
+
+[Serializable]
+public class UnityEvent {
+	[SerializeField] List<UnityAction> _calls = new List<UnityAction>();
+	public void AddListener(UnityAction p_call) { _calls.Add(p_call); }
+	public void RemoveListener(UnityAction p_call) { _calls.Remove(p_call); }
+	public void Invoke() { foreach(UnityAction c in _calls.ToArray()) { c(); } }
+}
+
+[Serializable]
+public class UnityEvent<T0> {
+	[SerializeField] List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
+	public void AddListener(UnityAction<T0> p_call) { _calls.Add(p_call); }
+	public void RemoveListener(UnityAction<T0> p_call) { _calls.Remove(p_call); }
+	public void Invoke(T0 p_arg0) { foreach(UnityAction<T0> c in _calls.ToArray()) { c(p_arg0); } }
+}
+}
