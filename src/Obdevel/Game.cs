@@ -45,7 +45,8 @@ namespace Obdevel {
                 MissionSystem.RefreshMission();
 
                 if(m_prefabAnalytics != null) {
-                    Instantiate(m_prefabAnalytics);
+                    // Kept across scene loads, as this object is, so later games are still reported.
+                    DontDestroyOnLoad(Instantiate(m_prefabAnalytics));
                 }
 
                 LanguageManager.Init();

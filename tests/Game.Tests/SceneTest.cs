@@ -24,5 +24,13 @@ namespace Game.Tests {
             }
             Engine.SetSeed(1);
         }
+
+        // Starts the game as the host does: the scenes registered, SceneGame loaded, one frame.
+        protected static void Launch() {
+            Engine.RegisterScene("SceneGame", SceneGame.Build);
+            Engine.RegisterScene("SceneMinigame", SceneMinigame.Build);
+            Engine.LoadScene("SceneGame");
+            Engine.Frame();
+        }
     }
 }
