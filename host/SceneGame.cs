@@ -309,6 +309,7 @@ public static class SceneGame
         Btn("AddCurrency", reset.transform, reset.AddCurrency);
         Btn("TestMinigame", reset.transform, reset.Minigame);
         reset.m_confirmPopup = Obj("ConfirmReset", reset.transform, false);
+        Localized("ResetQuestion", reset.m_confirmPopup.transform, "reset.confirm");
         Btn("Confirm", reset.m_confirmPopup.transform, reset.Reset);
         Btn("Cancel", reset.m_confirmPopup.transform, reset.HidePopup);
 
@@ -323,6 +324,7 @@ public static class SceneGame
         pause.m_pauseButton = Btn("Pause", canvas, pause.Pause).gameObject;
         pause.m_resume = Label("Countdown", canvas);
         var pausePopup = Add<Resume>("PausePopup");
+        Localized("Paused", pausePopup.transform, "pause.title");
         Btn("Resume", pausePopup.transform, pausePopup.Trigger);
         pause.m_pauseMenu = Engine.Prefab(pausePopup.gameObject);
 

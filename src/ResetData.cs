@@ -29,6 +29,7 @@ public class ResetData : MonoBehaviour
     {
         // Adds a fixed 5000 currency.
         Game.User.AddCurrency(5000);
+        NotificationSystem.Publish(new CurrencyUpdateEvent());
     }
 
     public void Minigame()

@@ -39,9 +39,10 @@ public class SceneSystem : MonoBehaviour
 
     public static void StartFadeInOut(Action p_onTransition)
     {
-        // If the last fade was Out, an Out fade runs first and the transition waits for it.
-        // Otherwise the transition runs at once. Either way an In fade follows.
-        if(Instance._fade == FadeMode.Out)
+        // An Out fade runs first and the transition waits for it, unless an Out fade was the last
+        // one (the screen is already fading out): then the transition runs at once. Either way an
+        // In fade follows.
+        if(Instance._fade != FadeMode.Out)
         {
             StartFade(FadeMode.Out, () =>
             {

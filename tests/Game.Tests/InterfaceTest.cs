@@ -1,0 +1,159 @@
+using Obdevel;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.PauseTest;
+
+namespace Game.Tests {
+    public class InterfaceTest : SceneTest {
+        private static string Shown(string p_name) {
+            return GameObject.Find(p_name).GetComponent<Text>().text;
+        }
+
+        [Fact]
+        public void LabelsShowTheEnglishTexts() {
+            Launch();
+            Assert.Equal("Curve Runner", Shown("Title"));
+            Assert.Equal("Tap to play", Shown("Hint"));
+        }
+
+        [Fact]
+        public void LanguageManagerFallsBackToTheKeyAndKeepsTheLoadedLanguage() {
+            Assert.Equal("no.such.key", LanguageManager.GetStringForKey("no.such.key"));
+            Assert.False(LanguageManager.HasStringForKey("no.such.key"));
+            Assert.Equal(string.Empty, LanguageManager.GetStringForKey(null));
+
+            // A language with no file keeps the English texts.
+            LanguageManager.SetLanguage(SystemLanguage.French);
+            try {
+                Assert.Equal(SystemLanguage.French, LanguageManager.CurrentLanguage);
+                Assert.Equal("Curve Runner", LanguageManager.GetStringForKey("menu.title"));
+            } finally {
+                LanguageManager.SetLanguage(SystemLanguage.English);
+            }
+        }
+
+        [Fact]
+        public void LocalizedTextKeepsItsKeyAndReverts() {
+            // Built as a scene holds it: localized on Awake.
+            LocalizedText label = null;
+            Engine.RegisterScene("Label", () => {
+                label = new GameObject("Label").AddComponent<LocalizedText>();
+                label.m_Localized = true;
+                label.text = "menu.title";
+            });
+            Engine.LoadScene("Label");
+            Assert.Equal("Curve Runner", label.text);
+            Assert.True(label.IsLocalized);
+
+            label.Localize();
+            Assert.Equal("Curve Runner", label.text);
+            Assert.Equal("menu.title", label.Key);
+
+            label.RevertKey();
+            Assert.Equal("menu.title", label.text);
+            Assert.False(label.IsLocalized);
+        }
+
+        [Fact]
+        public void LoadSceneAutoLoadsBetweenAnOutAndAnInFade() {
+            Launch();
+            var system = Object.FindObjectOfType<SceneSystem>();
+            var load = new GameObject("Splash").AddComponent<LoadScene>();
+            load.m_sceneName = "SceneMinigame";
+            load.m_autoLoad = 0.5f;
+
+            Engine.Run(0.45f);
+            Assert.False(system.m_root.activeSelf);
+            // Fading out, the old scene still there.
+            Engine.Run(0.3f);
+            Assert.True(system.m_root.activeSelf);
+            Assert.InRange(system.m_canvasGroup.alpha, 0.01f, 0.99f);
+            Assert.Null(Object.FindObjectOfType<MinigameSystem>());
+            // Loaded, fading in.
+            Engine.Run(0.5f);
+            Assert.NotNull(Object.FindObjectOfType<MinigameSystem>());
+            Assert.InRange(system.m_canvasGroup.alpha, 0.01f, 0.99f);
+            Engine.Run(0.5f);
+            Assert.Equal(0f, system.m_canvasGroup.alpha);
+        }
+
+        [Fact]
+        public void FadeCallsBackOnceAtItsEndAndARestartReplacesIt() {
+            Launch();
+            int first = 0, second = 0, transition = 0;
+            SceneSystem.StartFade(FadeMode.Out, () => first++);
+            Engine.Run(0.25f);
+            SceneSystem.StartFade(FadeMode.Out, () => second++);
+            Engine.Run(0.4f);
+            Assert.Equal(0, first + second);
+            Engine.Run(1f);
+            Assert.Equal(0, first);
+            Assert.Equal(1, second);
+            Assert.False(Object.FindObjectOfType<SceneSystem>().m_root.activeSelf);
+
+            // While fading out already, the transition comes at once.
+            SceneSystem.StartFade(FadeMode.Out);
+            SceneSystem.StartFadeInOut(() => transition++);
+            Assert.Equal(1, transition);
+        }
+
+        [Fact]
+        public void PopupCoversTheMenuWithBlurUntilClosed() {
+            Launch();
+            var blur = Camera.main.GetComponent<BlurBrightness>();
+            Click("Collection");
+            Assert.NotNull(Object.FindObjectOfType<Collection>());
+            Assert.Null(GameObject.Find("MenuPanel"));
+            Assert.True(blur.enabled);
+
+            Click("Close");
+            Engine.Frame();
+            Assert.Null(Object.FindObjectOfType<Collection>());
+            Assert.NotNull(GameObject.Find("MenuPanel"));
+            Assert.False(blur.enabled);
+        }
+
+        [Fact]
+        public void BlurTurnsOtherCamerasOffAndBackOn() {
+            Launch();
+            var other = new GameObject("UICamera").AddComponent<Camera>();
+            BlurSystem.BlurScreen(BlurMode.Normal);
+            Assert.False(other.enabled);
+            Assert.True(Camera.main.enabled);
+
+            // Asked again (a popup over a popup), it still knows which cameras it turned off.
+            BlurSystem.BlurScreen(BlurMode.Normal);
+            BlurSystem.BlurStop();
+            Assert.True(other.enabled);
+            Assert.False(Camera.main.GetComponent<BlurBrightness>().enabled);
+        }
+
+        [Fact]
+        public void ResetPanelResetsAddsCurrencyAndOpensTheMinigame() {
+            Launch();
+            Obdevel.Game.User.m_currency = 70;
+            Obdevel.Game.User.m_gameCounter = 5;
+            var menu = Object.FindObjectOfType<MenuController>();
+            Click("ResetProgress");
+            Click("Confirm");
+            Assert.Equal(0, Obdevel.Game.User.m_currency);
+
+            // The old scene stays through the fade out, then SceneGame comes again.
+            Engine.Run(0.3f);
+            Assert.False(menu == null);
+            Engine.Run(0.5f);
+            Assert.True(menu == null);
+            Assert.NotNull(Object.FindObjectOfType<MenuController>());
+            Assert.Equal(0, Obdevel.Game.User.m_gameCounter);
+
+            Click("AddCurrency");
+            Assert.Equal(5000, Obdevel.Game.User.m_currency);
+            Assert.Contains((Obdevel.Game.Data.m_priceMinigame - 5000).ToString(), Shown("MinigameInfo"));
+
+            Click("TestMinigame");
+            Engine.Run(1.2f);
+            Assert.NotNull(Object.FindObjectOfType<MinigameSystem>());
+        }
+    }
+}
