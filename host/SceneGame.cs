@@ -488,24 +488,25 @@ public static class SceneGame
         collection.m_share = Btn("ShareSkin", root, collection.m_display.Share).gameObject;
         collection.m_shareLocked = Obj("ShareLocked", root);
         collection.m_locked = Obj("Locked", root);
-        collection.m_special = Obj("Special", root);
+        collection.m_special = Obj("Special", root, false);
         collection.m_lockedFacebook = Obj("LockedFacebook", root);
         Btn("Unlock", collection.m_lockedFacebook.transform, collection.Unlock);
-        collection.m_infoFacebook = Obj("InfoFacebook", root);
+        collection.m_infoFacebook = Obj("InfoFacebook", root, false);
         collection.m_lockedGame = Obj("LockedGame", root);
         Btn("Unlock", collection.m_lockedGame.transform, collection.Unlock);
         collection.m_lockedGameIcon = Add<Image>("GameIcon", collection.m_lockedGame.transform);
-        collection.m_infoDownloadGame = Obj("InfoDownloadGame", root);
-        collection.m_infoRateGame = Obj("InfoRateGame", root);
+        collection.m_infoDownloadGame = Obj("InfoDownloadGame", root, false);
+        collection.m_infoRateGame = Obj("InfoRateGame", root, false);
         collection.m_lockedPay = Obj("LockedPay", root);
         Btn("Buy", collection.m_lockedPay.transform, collection.Pay);
         collection.m_lockedPrice = Label("Price", collection.m_lockedPay.transform);
-        collection.m_lockedPayCurrency = Obj("LockedPayCurrency", root);
+        collection.m_lockedPayCurrency = Obj("LockedPayCurrency", root, false);
         Btn("BuyWithCurrency", collection.m_lockedPayCurrency.transform, collection.PayCurrency);
         collection.m_lockedCurrencyPrice = Label("CurrencyPrice", collection.m_lockedPayCurrency.transform);
-        collection.m_doubleCurrency = Obj("DoubleCurrency", root);
-        collection.m_doubleMinigame = Obj("DoubleMinigame", root);
+        collection.m_doubleCurrency = Obj("DoubleCurrency", root, false);
+        collection.m_doubleMinigame = Obj("DoubleMinigame", root, false);
         Btn("Close", root, popup.Close);
+        go.AddComponent<CollectionScreen>().m_snap = snap;
         return Engine.Prefab(go);
     }
 

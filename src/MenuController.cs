@@ -170,6 +170,8 @@ public class MenuController : MonoBehaviour {
 	/// Hiding a popup lets the next queued skin be shown.
 	/// </summary>
 	public void HandleEvent(PopupHideEvent p_event) {
+		// The popup hidden is the skin's own (it covers the menu); its Destroy only lands at the end of the frame.
+		_skinUnlocked = null;
 		UpdateSkinUnlocked ();
 	}
 

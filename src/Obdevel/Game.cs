@@ -171,6 +171,8 @@ namespace Obdevel {
             if(p_event.m_newBestScore) {
                 _user.m_bestScore = p_event.m_score;
             }
+            // The default leaderboard; dropped while signed out.
+            SocialGameSystem.ReportScore(p_event.m_score, null);
 
             SaveUser();
         }
