@@ -6,22 +6,23 @@ using static SceneGame;
 
 public static class SceneMinigame
 {
-    public static GameObject m_prefabSkin;
-
     public static void Build()
     {
         Systems("MusicMinigame", "Catch", "Win", "Lose");
-        Add<MinigameSystem>("MinigameSystem");
-        Tr("Hook").position = new Vector3(0f, 5f, 0f);
-
         Transform canvas = Add<Canvas>("Canvas").transform;
-        Add<Image>("TouchArea", canvas);
+        // The minigame's controller takes the taps.
+        var system = Add<MinigameSystem>("TouchArea", canvas);
+        system.gameObject.AddComponent<Image>();
+        system.m_hook = Tr("Hook");
+        system.m_hook.position = new Vector3(0f, 5f, 0f);
         var back = Btn("Back", canvas).gameObject.AddComponent<LoadScene>();
         back.m_sceneName = "SceneGame";
         back.GetComponent<Button>().onClick.AddListener(back.Load);
 
         // A skin walking across: its display, shadow and particles, and the "new" marker that follows it.
         var skin = Add<MinigameSkin>("MinigameSkin");
+        // The ground the skins walk on, where the hook stops.
+        skin.transform.position = new Vector3(0f, -5f, 0f);
         skin.m_transform = skin.transform;
         skin.m_root = Tr("Root", skin.transform);
         skin.m_animator = Anim(skin.gameObject, "Walk", "Catched");
@@ -34,6 +35,6 @@ public static class SceneMinigame
         GameObject marker = Obj("New");
         marker.AddComponent<FollowTarget>().m_offset = Vector3.up;
         skin.m_new = Engine.Prefab(marker);
-        m_prefabSkin = Engine.Prefab(skin.gameObject);
+        system.m_prefabSkin = Engine.Prefab(skin.gameObject);
     }
 }
