@@ -140,7 +140,8 @@ public static class SceneGame
 
     public static void Build()
     {
-        Camera cam = Systems("MusicGame", "MusicGarden", "MusicNight", "MusicForest", "Rain", "Currency", "Hit", "Hit2",
+        // No menu music clip: the music heard is the environment's (or the rain).
+        Camera cam = Systems("MusicGarden", "MusicNight", "MusicForest", "Rain", "Currency", "Hit", "Hit2",
             "Swap1", "Swap2", "Swap3", "BonusLoop", "BonusEnd", "SkinUnlock", "UIScrollStep", "TimerPause", "MissionPoint", "Destroy");
 
         Add<BlurSystem>("BlurSystem");
@@ -151,7 +152,8 @@ public static class SceneGame
 
         // The curve, drawn with the environment's curve material.
         var curve = Add<CurveController>("Curve");
-        Set(curve, "numberSection", 10);
+        // Five sections: the player stays in section 2 between recycles, where dodges are counted.
+        Set(curve, "numberSection", 5);
         Set(curve, "randomAngle", 20f);
         var rendering = curve.gameObject.AddComponent<CurveRendering>();
         Material curveMaterial = Mat("Curve");
@@ -177,6 +179,7 @@ public static class SceneGame
         follower.m_isPlayer = true;
         follower.m_speed = 4f;
         player.AddComponent<CircleCollider2D>().radius = 0.5f;
+        player.AddComponent<PlayerView>();
 
         var shell = Add<SpriteRenderer>("Shell", player.transform);
         var eyeLeft = Add<SpriteRenderer>("EyeLeft", player.transform);
@@ -282,7 +285,9 @@ public static class SceneGame
         Localized("Title", menuRoot, "menu.title");
         menu.m_hint = Localized("Hint", menuRoot, "menu.hint");
         menu.m_missionReminder = Obj("MissionReminder", canvas);
-        menu.m_bestScore = Obj("BestScore", canvas);
+        var best = Label("BestScore", canvas).gameObject.AddComponent<BestScoreDisplay>();
+        best.m_text = best.GetComponent<Text>();
+        menu.m_bestScore = best.gameObject;
         menu.m_currency = Obj("CurrencyBar", canvas);
         var currency = Label("Currency", menu.m_currency.transform).gameObject.AddComponent<CurrencyDisplay>();
         currency.m_text = currency.GetComponent<Text>();
@@ -358,6 +363,8 @@ public static class SceneGame
             destroyable.m_audio = "Destroy";
             destroyable.m_impact = p_impact;
             destroyable.m_gameObjects = new List<GameObject> { sprite };
+        } else {
+            go.AddComponent<Pickup>().m_bonus = p_name == "Bonus";
         }
         return go;
     }
@@ -367,6 +374,7 @@ public static class SceneGame
     {
         var curveObject = p_go.GetComponent<CurveObject>();
         curveObject.m_animator = p_go.AddComponent<Animator>();
+        curveObject.m_animator.AddState(0, "Idle", 1f);
         var start = p_go.AddComponent<OffsetStartAnimation>();
         start.m_animator = curveObject.m_animator;
         curveObject._curveOffsetAnimation = p_go.AddComponent<CurveOffsetAnimation>();

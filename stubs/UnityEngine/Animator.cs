@@ -45,8 +45,10 @@ public class Animator : Behaviour {
 	public bool GetBool(string p_name) { return _params.TryGetValue(p_name, out object v) && v is bool bValue && bValue; }
 	public void SetFloat(string p_name, float p_value) { _params[p_name] = p_value; }
 
+	// A layer that has not played yet is in its default state: the first one declared on it, as in the controller.
 	public AnimatorStateInfo GetCurrentAnimatorStateInfo(int p_layer) {
-		return _layers.TryGetValue(p_layer, out Layer l) && l.m_state != null ? Info(l.m_state, l.m_time) : new AnimatorStateInfo();
+		State s = _layers.TryGetValue(p_layer, out Layer l) && l.m_state != null ? l.m_state : _states.Find(x => x.m_layer == p_layer);
+		return s == null ? new AnimatorStateInfo() : Info(s, s == l?.m_state ? l.m_time : 0f);
 	}
 
 	// A state never declared is made on first use (length 1).

@@ -1,0 +1,290 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests {
+    // Notes the run's events in order.
+    public class RunLog {
+        public List<string> m_seen = new List<string>();
+        public RunLog() { NotificationSystem.Subscribe(this); }
+        public void HandleEvent(UpdateShieldEvent e) { m_seen.Add(e.m_removeShield ? "shield lost" : "shield back"); }
+        public void HandleEvent(KillEvent e) { m_seen.Add("kill"); }
+        public void HandleEvent(DodgeEvent e) { m_seen.Add(e.m_bug ? "dodge bug" : "dodge spike"); }
+        public void HandleEvent(DestroyEvent e) { m_seen.Add(e.m_score ? "break scored" : "break"); }
+        public void HandleEvent(BonusWillEndEvent e) { m_seen.Add("will end " + (PlayerController.BonusTime < 1f && PlayerController.BonusTime > 0.9f)); }
+        public void HandleEvent(BonusEndEvent e) { m_seen.Add("end " + (PlayerController.BonusTime < 0.1f && PlayerController.BonusTime > 0f)); }
+        public void HandleEvent(UpdateBonusEvent e) { m_seen.Add(e.m_enabled ? "bonus" : "bonus off " + (PlayerController.BonusTime <= 0f)); }
+    }
+
+    public class RunTest : SceneTest {
+        static CurveFollower Player { get { return GameController.Player; } }
+
+        static void Tap(float p_seconds = 0.5f) {
+            Engine.PointerDown(GameObject.Find("TouchArea"));
+            Engine.Run(p_seconds);
+        }
+
+        // Lays one piece as ObstacleController does, p_ahead percent in front of the player, on its side unless p_other.
+        static CurveObject Place(ObstacleType p_type, float p_ahead, bool p_other = false, int p_index = 2) {
+            GameObject prefab = Object.FindObjectOfType<ObstacleController>().m_obstacles[(int)p_type - 1];
+            var piece = PoolManager.SpawnObject(prefab).GetComponent<CurveObject>();
+            CurvePosType side = (Player.m_type == CurvePosType.Left) != p_other ? CurvePosType.Left : CurvePosType.Right;
+            piece.SetIndex(p_index, 0, Player.m_percent + p_ahead, Player.m_controller, side);
+            return piece;
+        }
+
+        static bool Shielded { get { return Object.FindObjectOfType<SkinAnimation>().m_shield.activeSelf; } }
+
+        [Fact]
+        public void TapStartsTheRunAlongTheCurve() {
+            Launch();
+            var curve = Object.FindObjectOfType<CurveController>();
+            Tap(2f);
+            Assert.True(GameController.Started);
+            Assert.InRange(GameController.Score, 29, 30);
+            Assert.Equal(GameController.Score.ToString(), GameObject.Find("Score").GetComponent<Text>().text);
+            Assert.InRange(Player.m_percent, 31.5f, 32.5f);
+            Assert.Null(GameObject.Find("Tutorial"));
+            Assert.InRange(Vector2.Distance(Camera.main.transform.position, Player.transform.position), 0.1f, 5f);
+            Engine.Run(5f);
+            Assert.Equal(6, curve.NodeObjects.Count);
+            Assert.InRange(Player.m_percent, 41.5f, 42.5f);
+            Assert.InRange(GameController.Score, 104, 105);
+        }
+
+        [Fact]
+        public void TapSwapsSidesThroughTheAnimator() {
+            Launch();
+            Transform shell = GameObject.Find("Shell").transform;
+            Engine.PointerDown(GameObject.Find("TouchArea"));
+            Engine.Frame();
+            Assert.Equal(CurvePosType.Left, Player.m_type);
+            // A tap during the swap is ignored.
+            Tap();
+            Assert.Equal(CurvePosType.Right, Player.m_type);
+            Assert.Equal(-1f, shell.localScale.y);
+            Tap();
+            Assert.Equal(CurvePosType.Left, Player.m_type);
+            Assert.Equal(1f, shell.localScale.y);
+        }
+
+        [Fact]
+        public void RunningIntoObstaclesCostsTheShieldThenTheGame() {
+            Launch();
+            var log = new RunLog();
+            Tap();
+            for(int i = 0; i < 60 && GameObject.Find("GameOver(Clone)") == null; i++) {
+                Engine.Run(1f);
+            }
+            Assert.Equal(new[] { "shield lost", "kill" }, log.m_seen.Where(s => s == "shield lost" || s == "kill"));
+            int score = GameController.Score;
+            Assert.True(score > 100);
+            Assert.Equal(score.ToString(), GameObject.Find("FinalScore").GetComponent<Text>().text);
+            Assert.Equal(1, Obdevel.Game.User.m_deadCount);
+
+            // The next launch reads the best score back.
+            Engine.Reset();
+            Launch();
+            Assert.Equal(score, Obdevel.Game.User.m_bestScore);
+            Assert.Equal(score.ToString(), GameObject.Find("BestScore").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void ShieldTakesTheFirstHitInvincibilityTheNextThenAHitKills() {
+            Launch();
+            Tap();
+            Place(ObstacleType.Spike, 3f);
+            Place(ObstacleType.Spike, 9f);
+            Place(ObstacleType.Spike, 20f);
+            Engine.Run(1f);
+            Assert.False(Shielded);
+            Assert.InRange(PlayerController.InvincibleTime, 1f, 2f);
+            Engine.Run(1f);
+            Assert.False(GameController.IsGameOver);
+            Engine.Run(1.5f);
+            Assert.True(GameController.IsGameOver);
+            Assert.Null(GameObject.Find("Player"));
+            Assert.Null(GameObject.Find("GameOver(Clone)"));
+            Engine.Run(1f);
+            Assert.NotNull(GameObject.Find("GameOver(Clone)"));
+        }
+
+        [Fact]
+        public void PassingAnObstacleIsADodge() {
+            Launch();
+            Tap();
+            var log = new RunLog();
+            Place(ObstacleType.Spike, 3f, true);
+            Place(ObstacleType.LadyBug, 5f, true);
+            // One that hits is no dodge.
+            Place(ObstacleType.Spike, 7f);
+            Engine.Run(2f);
+            Assert.Equal(new[] { "dodge spike", "dodge bug", "shield lost", "break" }, log.m_seen);
+        }
+
+        [Fact]
+        public void CurrencyPickupAddsOneTwoWithSkin45() {
+            Launch();
+            Tap();
+            CurveObject coin = Place(ObstacleType.Currency, 3f);
+            Engine.Run(1f);
+            Assert.Equal(1, Obdevel.Game.User.m_currency);
+            Assert.Equal("1", GameObject.Find("Currency").GetComponent<Text>().text);
+            Assert.False(coin.gameObject.activeSelf);
+            Obdevel.Game.User.m_skins.Add(45);
+            Place(ObstacleType.Currency, 3f);
+            Engine.Run(1f);
+            Assert.Equal(3, Obdevel.Game.User.m_currency);
+            Assert.Equal(3, GameController.CurrencyEarned);
+        }
+
+        [Fact]
+        public void BonusGivesTheShieldBackSpeedAndScoredBreaks() {
+            Launch();
+            Tap();
+            Place(ObstacleType.Spike, 3f);
+            Place(ObstacleType.Bonus, 8f);
+            Engine.Run(1.5f);
+            Assert.True(Shielded);
+            Assert.InRange(PlayerController.BonusTime, 7f, 8f);
+            Assert.Equal(4f, GameController.SpeedCoef);
+            int score = GameController.Score;
+            CurveObject bug = Place(ObstacleType.LadyBug, 4f);
+            Engine.Run(0.3f);
+            Assert.True(bug.m_destroyable.IsDestroy);
+            Assert.False(GameController.IsGameOver);
+            Assert.Equal(1, GameController.Combo);
+            Assert.InRange(GameController.Score - score, 12, 14);
+            Assert.Equal("+1", Object.FindObjectOfType<TextMesh>().text);
+        }
+
+        [Fact]
+        public void BonusEndsInStagesAndBreaksWhatIsLeft() {
+            Launch();
+            Tap();
+            var log = new RunLog();
+            Place(ObstacleType.Bonus, 3f);
+            Engine.Run(7.5f);
+            CurveObject left = Place(ObstacleType.Spike, 15f, true);
+            Engine.Run(1.5f);
+            Assert.True(left.m_destroyable.IsDestroy);
+            Assert.Equal(new[] { "bonus", "will end True", "end True", "bonus off True" }, log.m_seen.Where(s => !s.StartsWith("dodge") && !s.StartsWith("break")));
+            // At the end, what is left breaks without scoring.
+            var end = log.m_seen.SkipWhile(s => s != "end True").Skip(1).TakeWhile(s => s != "bonus off True").ToList();
+            Assert.NotEmpty(end);
+            Assert.All(end, s => Assert.Equal("break", s));
+            Assert.Equal(1.5f, GameController.SpeedCoef);
+            Assert.True(Shielded);
+        }
+
+        [Fact]
+        public void ComboGrowsWithEachBreakAndScalesItsIncrement() {
+            Launch();
+            Tap();
+            Place(ObstacleType.Bonus, 3f);
+            Engine.Run(1f);
+            int score = GameController.Score;
+            for(int i = 1; i <= 11; i++) {
+                Place(ObstacleType.Spike, i);
+            }
+            Engine.Run(0.8f);
+            Assert.Equal(11, GameController.Combo);
+            Assert.InRange(GameController.Score - score, 66 + 31, 66 + 33);
+            var scales = Object.FindObjectsOfType<TextMesh>().ToDictionary(t => t.text, t => t.transform.parent.localScale.x);
+            Assert.Equal(1.1f, scales["+1"], 3);
+            Assert.Equal(1.5f, scales["+5"], 3);
+            Assert.Equal(2f, scales["+10"], 3);
+            Assert.Equal(2f, scales["+11"], 3);
+            Engine.Run(8f);
+            Assert.Equal(0, GameController.Combo);
+        }
+
+        [Fact]
+        public void OnlyWeightedDifficultiesArePickedAndACurrencyTurnsBonus() {
+            Engine.RegisterScene("SceneGame", () => {
+                SceneGame.Build();
+                var built = Object.FindObjectOfType<ObstacleController>();
+                built.m_bonusDelay = -1f;
+                built.m_randomCooldown = 0f;
+            });
+            Engine.LoadScene("SceneGame");
+            Engine.Frame();
+            var obstacles = Object.FindObjectOfType<ObstacleController>();
+            obstacles.m_weightVeryEasy = obstacles.m_weightEasy = obstacles.m_weightHard = obstacles.m_weightVeryHard = 0f;
+            Tap(0.02f);
+            // The one Medium pattern: cricket, currency (the first one a bonus), spike, bee safe, currency, bee.
+            var laid = Object.FindObjectsOfType<CurveObject>().Where(c => c.Index == 4).OrderBy(c => c.Percent).ToList();
+            Assert.Equal(new[] { "Cricket", "Bonus", "Spike", "BeeSafe", "Currency", "Bee" }, laid.Select(c => c.name.Replace("(Clone)", "")));
+            // Animations start at an offset given by the line.
+            Assert.Equal(0.5f, laid[3].m_animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 3);
+            // The cricket jumps to the other side once.
+            CurvePosType side = laid[0].Type;
+            Engine.Run(1.1f);
+            Assert.NotEqual(side, laid[0].Type);
+            Engine.Run(2f);
+            Assert.NotEqual(side, laid[0].Type);
+        }
+
+        [Fact]
+        public void RecycleDropsTheFirstNodeAndShiftsWhatIsOnTheCurve() {
+            Launch();
+            var curve = Object.FindObjectOfType<CurveController>();
+            Node first = curve.NodeObjects[0], last = curve.NodeObjects[5];
+            Tap();
+            CurveObject behind = Place(ObstacleType.Spike, -5f, true, 0);
+            CurveObject ahead = Place(ObstacleType.Spike, 30f, true, 3);
+            Engine.Run(6.5f);
+            Assert.Equal(6, curve.NodeObjects.Count);
+            Assert.DoesNotContain(first, curve.NodeObjects);
+            Assert.Same(last, curve.NodeObjects[4]);
+            Assert.Same(curve.NodeObjects[5], last.NextNode);
+            Assert.Same(last, curve.NodeObjects[5].PrevNode);
+            // Back in the pool, or already handed out again to the pattern laid at the new node.
+            Assert.True(!behind.gameObject.activeSelf || behind.Index == 4);
+            Assert.Equal(2, ahead.Index);
+            Assert.InRange(ahead.Percent, 32f, 34f);
+            Assert.Contains(Object.FindObjectsOfType<CurveObject>(), c => c.Index == 4);
+        }
+
+        [Fact]
+        public void EachNewGameTakesAnotherEnvironmentAndEveryFourthRains() {
+            Launch();
+            System.Func<string> music = () => GameObject.Find("Music").GetComponent<AudioSource>().clip.name;
+            string first = music();
+            Obdevel.Game.User.m_gameCounter = 1;
+            Engine.LoadScene("SceneGame");
+            Engine.Frame();
+            Assert.NotEqual(first, music());
+            Assert.NotEqual("Rain", music());
+            Obdevel.Game.User.m_gameCounter = 3;
+            Engine.LoadScene("SceneGame");
+            Engine.Frame();
+            Assert.Equal("Rain", music());
+            Assert.True(GameObject.Find("Rain").activeSelf);
+            Assert.Null(GameObject.Find("Glow"));
+        }
+
+        [Fact]
+        public void ScreenshotsAtStartAndEveryFrequencyThenThePreviewShowsAndHides() {
+            Launch();
+            Object.FindObjectOfType<ScreenshotSystem>().m_frequency = 2f;
+            Tap(0.1f);
+            Sprite shot = ScreenshotSystem.GetSprite();
+            Assert.NotNull(shot);
+            Assert.Same(shot, ScreenshotSystem.GetSprite());
+            Engine.Run(2f);
+            Assert.NotSame(shot, ScreenshotSystem.GetSprite());
+            Place(ObstacleType.Spike, 3f);
+            Place(ObstacleType.Spike, 20f);
+            Engine.Run(6f);
+            var preview = Object.FindObjectOfType<ScreenshotController>();
+            Assert.Equal(Vector3.one, preview.m_preview.localScale);
+            Assert.NotNull(preview.m_image.sprite);
+            GameObject.Find("HidePreview").GetComponent<Button>().onClick.Invoke();
+            Engine.Run(1f);
+            Assert.Null(Object.FindObjectOfType<ScreenshotController>());
+        }
+    }
+}
