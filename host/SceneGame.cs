@@ -374,6 +374,7 @@ public static class SceneGame
     {
         var curveObject = p_go.GetComponent<CurveObject>();
         curveObject.m_animator = p_go.AddComponent<Animator>();
+        // Its controller's default state, the loop the offset applies to.
         curveObject.m_animator.AddState(0, "Idle", 1f);
         var start = p_go.AddComponent<OffsetStartAnimation>();
         start.m_animator = curveObject.m_animator;

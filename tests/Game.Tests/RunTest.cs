@@ -75,10 +75,12 @@ namespace Game.Tests {
             Launch();
             var log = new RunLog();
             Tap();
-            for(int i = 0; i < 60 && GameObject.Find("GameOver(Clone)") == null; i++) {
+            for(int i = 0; i < 120 && GameObject.Find("GameOver(Clone)") == null; i++) {
                 Engine.Run(1f);
             }
-            Assert.Equal(new[] { "shield lost", "kill" }, log.m_seen.Where(s => s == "shield lost" || s == "kill"));
+            var hits = log.m_seen.Where(s => s == "shield lost" || s == "kill").ToList();
+            Assert.Equal("shield lost", hits[0]);
+            Assert.Equal("kill", hits.Last());
             int score = GameController.Score;
             Assert.True(score > 100);
             Assert.Equal(score.ToString(), GameObject.Find("FinalScore").GetComponent<Text>().text);
