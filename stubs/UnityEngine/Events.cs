@@ -3,22 +3,32 @@ using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events {
-public delegate void UnityAction();
-public delegate void UnityAction<T0>(T0 p_arg0);
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 p_arg0);
 
-[Serializable]
-public class UnityEvent {
-	[SerializeField] List<UnityAction> _calls = new List<UnityAction>();
-	public void AddListener(UnityAction p_call) { _calls.Add(p_call); }
-	public void RemoveListener(UnityAction p_call) { _calls.Remove(p_call); }
-	public void Invoke() { foreach(UnityAction c in _calls.ToArray()) { c(); } }
-}
+    [Serializable]
+    public class UnityEvent {
+        [SerializeField] List<UnityAction> _calls = new List<UnityAction>();
 
-[Serializable]
-public class UnityEvent<T0> {
-	[SerializeField] List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
-	public void AddListener(UnityAction<T0> p_call) { _calls.Add(p_call); }
-	public void RemoveListener(UnityAction<T0> p_call) { _calls.Remove(p_call); }
-	public void Invoke(T0 p_arg0) { foreach(UnityAction<T0> c in _calls.ToArray()) { c(p_arg0); } }
-}
+        public void AddListener(UnityAction p_call) => _calls.Add(p_call);
+
+        public void Invoke() {
+            foreach(UnityAction call in _calls.ToArray()) {
+                call();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> {
+        [SerializeField] List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> p_call) => _calls.Add(p_call);
+
+        public void Invoke(T0 p_arg0) {
+            foreach(UnityAction<T0> call in _calls.ToArray()) {
+                call(p_arg0);
+            }
+        }
+    }
 }
