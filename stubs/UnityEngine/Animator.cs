@@ -14,7 +14,7 @@ namespace UnityEngine {
         public virtual void OnStateUpdate(Animator p_animator, AnimatorStateInfo p_stateInfo, int p_layerIndex) { }
     }
 
-    // Play/CrossFade enter the state at the animator's next update; no blending, no transitions, so parameters are not kept.
+    // Play/CrossFade enter the state at the animator's next update; no blending, no transitions; parameters are kept and drive nothing.
     public class Animator : Behaviour {
         [Serializable]
         internal class State {
@@ -31,6 +31,7 @@ namespace UnityEngine {
 
         [SerializeField] List<State> _states = new List<State>();
         [NonSerialized] Dictionary<int, Layer> _layers = new Dictionary<int, Layer>();
+        [NonSerialized] Dictionary<string, object> _parameters = new Dictionary<string, object>();
         public float speed = 1f;
 
         public void AddState(int p_layer, string p_name, float p_length, params StateMachineBehaviour[] p_behaviours) {
@@ -43,8 +44,13 @@ namespace UnityEngine {
             Enter(Find(p_name, null, p_layer), p_normalizedTime);
         }
 
-        public void SetBool(string p_name, bool p_value) { }
-        public void SetFloat(string p_name, float p_value) { }
+        public void SetBool(string p_name, bool p_value) {
+            _parameters[p_name] = p_value;
+        }
+
+        public void SetFloat(string p_name, float p_value) {
+            _parameters[p_name] = p_value;
+        }
 
         // A layer that has not played yet is in its default state: the first one declared on it, as in the controller.
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int p_layer) {
