@@ -2,8 +2,7 @@
 using System;
 using System.Collections.Generic;
 
-public static class BillingStore
-{
+public static class BillingStore {
     private static List<string> _paid = new List<string>();
 
     // Only a test's own call marks a product paid.
@@ -18,11 +17,11 @@ public static class BillingStore
     }
 
     public static void Buy(string p_id, Action<string, bool> p_callback) {
-        bool _paidNow = _paid.Contains(p_id);
-        if(!_paidNow) {
+        bool paid = _paid.Contains(p_id);
+        if(!paid) {
             Console.WriteLine("Billing: " + p_id + " unpaid");
         }
-        p_callback(p_id, _paidNow);
+        p_callback(p_id, paid);
     }
 
     public static string Price(string p_id) {
@@ -30,8 +29,8 @@ public static class BillingStore
     }
 
     public static void Restore(Action<string> p_onRestored) {
-        foreach(string _id in _paid.ToArray()) {
-            p_onRestored(_id);
+        foreach(string id in _paid.ToArray()) {
+            p_onRestored(id);
         }
     }
 }

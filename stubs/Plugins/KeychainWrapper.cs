@@ -2,8 +2,7 @@
 using System.IO;
 using UnityEngine;
 
-public static class KeychainWrapper
-{
+public static class KeychainWrapper {
     private static string FilePath(string p_key) {
         return Path.Combine(Application.persistentDataPath, "keychain_" + p_key + ".txt");
     }

@@ -2,10 +2,8 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-namespace GooglePlayGames
-{
-    public class PlayGamesPlatform : Local
-    {
+namespace GooglePlayGames {
+    public class PlayGamesPlatform : Local {
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         // Makes Play Games the platform behind UnityEngine.Social.

@@ -3,34 +3,33 @@ using System.Collections.Generic;
 using MonsterLove.Collections;
 using UnityEngine;
 
-public static class PoolManager
-{
+public static class PoolManager {
     private static Dictionary<GameObject, List<ObjectPoolContainer<GameObject>>> _pools = new Dictionary<GameObject, List<ObjectPoolContainer<GameObject>>>();
     private static Dictionary<GameObject, ObjectPoolContainer<GameObject>> _lookup = new Dictionary<GameObject, ObjectPoolContainer<GameObject>>();
 
     private static List<ObjectPoolContainer<GameObject>> Pool(GameObject p_prefab) {
-        List<ObjectPoolContainer<GameObject>> _pool;
-        if(!_pools.TryGetValue(p_prefab, out _pool)) {
-            _pools[p_prefab] = _pool = new List<ObjectPoolContainer<GameObject>>();
+        List<ObjectPoolContainer<GameObject>> pool;
+        if(!_pools.TryGetValue(p_prefab, out pool)) {
+            _pools[p_prefab] = pool = new List<ObjectPoolContainer<GameObject>>();
         }
         // Objects destroyed by a scene load leave the pool.
-        _pool.RemoveAll(c => c.Item == null);
-        return _pool;
+        pool.RemoveAll(c => c.Item == null);
+        return pool;
     }
 
     private static ObjectPoolContainer<GameObject> Create(GameObject p_prefab, List<ObjectPoolContainer<GameObject>> p_pool) {
-        var _container = new ObjectPoolContainer<GameObject>();
-        _container.Item = Object.Instantiate(p_prefab);
-        p_pool.Add(_container);
-        _lookup[_container.Item] = _container;
-        return _container;
+        var container = new ObjectPoolContainer<GameObject>();
+        container.Item = Object.Instantiate(p_prefab);
+        p_pool.Add(container);
+        _lookup[container.Item] = container;
+        return container;
     }
 
     // Fills the prefab's pool up to p_size deactivated objects (p_flag: the library's option, no effect here).
     public static void WarmPool(GameObject p_prefab, int p_size, bool p_flag) {
-        var _pool = Pool(p_prefab);
-        while(_pool.Count < p_size) {
-            Create(p_prefab, _pool).Item.SetActive(false);
+        var pool = Pool(p_prefab);
+        while(pool.Count < p_size) {
+            Create(p_prefab, pool).Item.SetActive(false);
         }
     }
 
@@ -40,21 +39,21 @@ public static class PoolManager
 
     // Hands out a free pooled object (or a new one) placed at p_position, then activates it.
     public static GameObject SpawnObject(GameObject p_prefab, Vector3 p_position, Quaternion p_rotation) {
-        var _pool = Pool(p_prefab);
-        var _container = _pool.Find(c => !c.Used) ?? Create(p_prefab, _pool);
-        _container.Consume();
-        GameObject _object = _container.Item;
-        _object.transform.position = p_position;
-        _object.transform.rotation = p_rotation;
-        _object.SetActive(true);
-        return _object;
+        var pool = Pool(p_prefab);
+        var container = pool.Find(c => !c.Used) ?? Create(p_prefab, pool);
+        container.Consume();
+        GameObject spawned = container.Item;
+        spawned.transform.position = p_position;
+        spawned.transform.rotation = p_rotation;
+        spawned.SetActive(true);
+        return spawned;
     }
 
     // Deactivates the object; a pooled one is handed out again by the next SpawnObject.
     public static void ReleaseObject(GameObject p_object) {
-        ObjectPoolContainer<GameObject> _container;
-        if(_lookup.TryGetValue(p_object, out _container)) {
-            _container.Release();
+        ObjectPoolContainer<GameObject> container;
+        if(_lookup.TryGetValue(p_object, out container)) {
+            container.Release();
         }
         p_object.SetActive(false);
     }

@@ -9,20 +9,21 @@ namespace UnityEngine {
     public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class CreateAssetMenuAttribute : Attribute {
-        public string menuName, fileName;
-        public int order;
-    }
+    public sealed class CreateAssetMenuAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute {
         public AddComponentMenu(string p_menu, int p_order = 0) { }
     }
 
+    // GameObject.AddComponent adds the required component first.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute {
         public Type m_Type0;
-        public RequireComponent(Type p_type) { m_Type0 = p_type; }
+
+        public RequireComponent(Type p_type) {
+            m_Type0 = p_type;
+        }
     }
 
     // The scripts also put it on methods.
@@ -33,6 +34,9 @@ namespace UnityEngine.Serialization {
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class FormerlySerializedAsAttribute : Attribute {
         public string oldName { get; }
-        public FormerlySerializedAsAttribute(string p_oldName) { oldName = p_oldName; }
+
+        public FormerlySerializedAsAttribute(string p_oldName) {
+            oldName = p_oldName;
+        }
     }
 }

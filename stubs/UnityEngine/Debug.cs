@@ -3,13 +3,18 @@ using System;
 
 namespace UnityEngine {
     public static class Debug {
-        public static void Log(object p_message) { Console.Error.WriteLine(p_message); }
-        public static void LogWarning(object p_message) { Console.Error.WriteLine("Warning: " + p_message); }
-        public static void LogError(object p_message) { Console.Error.WriteLine("Error: " + p_message); }
+        public static void Log(object p_message) {
+            Console.Error.WriteLine(p_message);
+        }
+
+        public static void LogError(object p_message) {
+            Console.Error.WriteLine("Error: " + p_message);
+        }
     }
 
     public static class Gizmos {
         public static Color color;
+
         public static void DrawWireSphere(Vector3 p_center, float p_radius) { }
     }
 }

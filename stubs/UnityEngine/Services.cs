@@ -6,19 +6,20 @@ using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.Analytics {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    public enum AnalyticsResult { Ok }
 
     public static class Analytics {
         // Prints "Analytics: <name> k=v ..." on standard output.
         public static AnalyticsResult CustomEvent(string p_name, IDictionary<string, object> p_data) {
-            Console.WriteLine("Analytics: " + p_name + (p_data == null ? "" : string.Concat(p_data.Select(p => " " + p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)))));
+            string fields = p_data == null ? "" : string.Concat(p_data.Select(p => " " + p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
+            Console.WriteLine("Analytics: " + p_name + fields);
             return AnalyticsResult.Ok;
         }
     }
 }
 
 namespace UnityEngine.Advertisements {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Failed = 0, Finished = 2 }
 
     public class ShowOptions {
         public Action<ShowResult> resultCallback { get; set; }
@@ -27,10 +28,14 @@ namespace UnityEngine.Advertisements {
     public static class Advertisement {
         // Whether an ad is ready to show (the host or a test may change it).
         public static bool ready = true;
-        public static void Initialize(string p_gameId, bool p_testMode = false) { }
-        public static bool IsReady(string p_placement = null) { return ready; }
-        public static void Show(string p_placement = null, ShowOptions p_options = null) {
-            if(!ready) { p_options?.resultCallback?.Invoke(ShowResult.Failed); return; }
+
+        public static bool IsReady(string p_placement) => ready;
+
+        public static void Show(string p_placement, ShowOptions p_options) {
+            if(!ready) {
+                p_options?.resultCallback?.Invoke(ShowResult.Failed);
+                return;
+            }
             Console.WriteLine("Ad: " + p_placement);
             p_options?.resultCallback?.Invoke(ShowResult.Finished);
         }
@@ -53,8 +58,15 @@ namespace UnityEngine.SocialPlatforms {
     public class Local : ISocialPlatform, ILocalUser {
         public ILocalUser localUser => this;
         public bool authenticated => false;
-        public void Authenticate(Action<bool> p_callback) { p_callback?.Invoke(false); }
-        public void ReportScore(long p_score, string p_board, Action<bool> p_callback) { p_callback?.Invoke(false); }
+
+        public void Authenticate(Action<bool> p_callback) {
+            p_callback?.Invoke(false);
+        }
+
+        public void ReportScore(long p_score, string p_board, Action<bool> p_callback) {
+            p_callback?.Invoke(false);
+        }
+
         public void ShowLeaderboardUI() { }
     }
 }
@@ -62,9 +74,20 @@ namespace UnityEngine.SocialPlatforms {
 namespace UnityEngine {
     public static class Social {
         static ISocialPlatform _active;
-        public static ISocialPlatform Active { get { return _active ??= new Local(); } set { _active = value; } }
+
+        public static ISocialPlatform Active {
+            get => _active ??= new Local();
+            set => _active = value;
+        }
+
         public static ILocalUser localUser => Active.localUser;
-        public static void ReportScore(long p_score, string p_board, Action<bool> p_callback) { Active.ReportScore(p_score, p_board, p_callback); }
-        public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
+
+        public static void ReportScore(long p_score, string p_board, Action<bool> p_callback) {
+            Active.ReportScore(p_score, p_board, p_callback);
+        }
+
+        public static void ShowLeaderboardUI() {
+            Active.ShowLeaderboardUI();
+        }
     }
 }

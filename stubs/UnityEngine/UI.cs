@@ -4,32 +4,25 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
+    // The scripts copy these from one Text to another and name no value.
+    public enum FontStyle { }
+    public enum TextAnchor { }
 
     public class Font : Object { }
 
     public class Canvas : Behaviour {
-        public RenderMode renderMode;
         public Camera worldCamera;
-        public int sortingOrder;
     }
 
     public class CanvasGroup : Behaviour {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
     }
 }
 
 namespace UnityEngine.UI {
     public class Graphic : MonoBehaviour {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public Material material;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -40,63 +33,78 @@ namespace UnityEngine.UI {
         public int fontSize = 14, resizeTextMinSize = 10, resizeTextMaxSize = 40;
         public FontStyle fontStyle;
         public TextAnchor alignment;
-        public float lineSpacing = 1;
         public bool resizeTextForBestFit, supportRichText = true;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
+
         public string text {
-            get { return _text; }
-            set { if(value != _text) { _text = value; Console.WriteLine(gameObject.name + ": " + value); } }
+            get => _text;
+            set {
+                if(value != _text) {
+                    _text = value;
+                    Console.WriteLine(gameObject.name + ": " + value);
+                }
+            }
         }
     }
 
     public class Image : MaskableGraphic {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
         public float fillAmount = 1;
     }
 
     public class Selectable : MonoBehaviour {
         public bool interactable = true;
-        public Graphic targetGraphic;
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
     }
 
     // A click (pointer click or the host's "click NAME") invokes onClick.
     public class Button : Selectable, IPointerClickHandler {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        public void OnPointerClick(PointerEventData p_eventData) { if(interactable && isActiveAndEnabled) { onClick.Invoke(); } }
+
+        public void OnPointerClick(PointerEventData p_eventData) {
+            if(interactable && isActiveAndEnabled) {
+                onClick.Invoke();
+            }
+        }
     }
 
     // Dragging moves the content with the pointer (no inertia, no elasticity); a moved content invokes onValueChanged in LateUpdate.
     public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
         public class ScrollRectEvent : UnityEvent<Vector2> { }
-        public RectTransform content, viewport;
-        public bool horizontal = true, vertical = true;
+        public RectTransform content;
+        public bool vertical = true;
         public Vector2 velocity;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         Vector3 _prev;
 
         // Width the content can scroll: content width minus view width.
-        float Range => content.rect.width - (viewport != null ? viewport : (RectTransform)transform).rect.width;
+        float Range => content.rect.width - ((RectTransform)transform).rect.width;
 
         // 0 puts the content's left edge on the view's, 1 its right edge.
         public float horizontalNormalizedPosition {
-            get { float rValue = Range; return rValue == 0 ? 0 : 0.5f - content.localPosition.x / rValue; }
-            set { Vector3 p = content.localPosition; p.x = (0.5f - value) * Range; content.localPosition = p; }
+            get {
+                float range = Range;
+                return range == 0 ? 0 : 0.5f - content.localPosition.x / range;
+            }
+            set {
+                Vector3 p = content.localPosition;
+                p.x = (0.5f - value) * Range;
+                content.localPosition = p;
+            }
         }
 
-        public void StopMovement() { velocity = Vector2.zero; }
+        public void OnBeginDrag(PointerEventData p_eventData) {
+            velocity = Vector2.zero;
+        }
 
-        public void OnBeginDrag(PointerEventData p_eventData) { velocity = Vector2.zero; }
         public void OnDrag(PointerEventData p_eventData) {
             Vector3 p = content.localPosition;
-            if(horizontal) { p.x += p_eventData.delta.x; }
-            if(vertical) { p.y += p_eventData.delta.y; }
+            p.x += p_eventData.delta.x;
+            if(vertical) {
+                p.y += p_eventData.delta.y;
+            }
             content.localPosition = p;
         }
+
         public void OnEndDrag(PointerEventData p_eventData) { }
 
         void LateUpdate() {
@@ -109,27 +117,41 @@ namespace UnityEngine.UI {
 }
 
 namespace UnityEngine.EventSystems {
-    public class EventSystem : MonoBehaviour {
-        public static EventSystem current;
-    }
+    public class EventSystem : MonoBehaviour { }
 
     public class BaseEventData {
         public BaseEventData(EventSystem p_eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData {
-        public enum InputButton { Left, Right, Middle }
         public Vector2 position, pressPosition, delta;
-        public InputButton button;
-        public int pointerId, clickCount;
+
         public PointerEventData(EventSystem p_eventSystem) : base(p_eventSystem) { }
     }
 
     public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData p_eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData p_eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData p_eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData p_eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData p_eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData p_eventData); }
+
+    public interface IPointerDownHandler : IEventSystemHandler {
+        void OnPointerDown(PointerEventData p_eventData);
+    }
+
+    public interface IPointerUpHandler : IEventSystemHandler {
+        void OnPointerUp(PointerEventData p_eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler {
+        void OnPointerClick(PointerEventData p_eventData);
+    }
+
+    public interface IBeginDragHandler : IEventSystemHandler {
+        void OnBeginDrag(PointerEventData p_eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler {
+        void OnDrag(PointerEventData p_eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler {
+        void OnEndDrag(PointerEventData p_eventData);
+    }
 }
