@@ -116,7 +116,7 @@ namespace UnityEngine {
 
         public static void PointerDown(GameObject p_target) {
             _input.Add(() => {
-                var e = new PointerEventData(null) { position = Center(), pressPosition = Center() };
+                var e = new PointerEventData(null);
                 Handle<IPointerDownHandler>(p_target, h => h.OnPointerDown(e));
                 Handle<IPointerUpHandler>(p_target, h => h.OnPointerUp(e));
                 Handle<IPointerClickHandler>(p_target, h => h.OnPointerClick(e));
@@ -125,14 +125,12 @@ namespace UnityEngine {
 
         public static void Drag(GameObject p_target, Vector2 p_delta) {
             _input.Add(() => {
-                var e = new PointerEventData(null) { pressPosition = Center(), position = Center() + p_delta, delta = p_delta };
+                var e = new PointerEventData(null) { delta = p_delta };
                 Handle<IBeginDragHandler>(p_target, h => h.OnBeginDrag(e));
                 Handle<IDragHandler>(p_target, h => h.OnDrag(e));
                 Handle<IEndDragHandler>(p_target, h => h.OnEndDrag(e));
             });
         }
-
-        static Vector2 Center() => new Vector2(Screen.width / 2, Screen.height / 2);
 
         // As Unity's event system: the first object from the target up its parents with an enabled handler gets the event.
         static void Handle<T>(GameObject p_target, Action<T> p_call) where T : class {

@@ -123,26 +123,6 @@ namespace UnityEngine {
         public static Quaternion Euler(Vector3 p_e) => Euler(p_e.x, p_e.y, p_e.z);
         public static Quaternion Inverse(Quaternion p_q) => new Quaternion(-p_q.x, -p_q.y, -p_q.z, p_q.w);
 
-        public Vector3 eulerAngles {
-            get {
-                // Inverse of Euler's z-x-y order; angles in [0, 360).
-                float sx = 2 * (w * x - y * z);
-                float ex = Math.Abs(sx) >= 1 ? Math.Sign(sx) * 90f : (float)Math.Asin(sx) * Mathf.Rad2Deg;
-                float ey, ez;
-                if(Math.Abs(sx) > 0.9999f) {
-                    ey = (float)Math.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) * Mathf.Rad2Deg;
-                    ez = 0;
-                } else {
-                    ey = (float)Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
-                    ez = (float)Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
-                }
-                return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
-            }
-            set {
-                this = Euler(value);
-            }
-        }
-
         public static Quaternion operator *(Quaternion p_a, Quaternion p_b) {
             return new Quaternion(p_a.w * p_b.x + p_a.x * p_b.w + p_a.y * p_b.z - p_a.z * p_b.y,
                 p_a.w * p_b.y + p_a.y * p_b.w + p_a.z * p_b.x - p_a.x * p_b.z,

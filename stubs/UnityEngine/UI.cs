@@ -124,7 +124,7 @@ namespace UnityEngine.EventSystems {
     }
 
     public class PointerEventData : BaseEventData {
-        public Vector2 position, pressPosition, delta;
+        public Vector2 delta;
 
         public PointerEventData(EventSystem p_eventSystem) : base(p_eventSystem) { }
     }
