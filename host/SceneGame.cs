@@ -29,13 +29,9 @@ public static class SceneGame
         return Obj(p_name, p_parent).transform;
     }
 
-    internal static Text Label(string p_name, Transform p_parent, string p_text = null)
+    internal static Text Label(string p_name, Transform p_parent)
     {
-        var text = Add<Text>(p_name, p_parent);
-        if(p_text != null) {
-            text.text = p_text;
-        }
-        return text;
+        return Add<Text>(p_name, p_parent);
     }
 
     // A label whose text comes from the language file.
@@ -55,15 +51,6 @@ public static class SceneGame
             button.onClick.AddListener(action);
         }
         return button;
-    }
-
-    internal static Animator Anim(GameObject p_go, params string[] p_states)
-    {
-        var animator = p_go.AddComponent<Animator>();
-        foreach(string state in p_states) {
-            animator.AddState(0, state, 0.2f);
-        }
-        return animator;
     }
 
     internal static Animation Clip(GameObject p_go, string p_clip)
@@ -99,17 +86,15 @@ public static class SceneGame
         return Engine.Prefab(go);
     }
 
-    // What both scenes hold: key, game, fade, sound, camera and listener.
+    // What both scenes hold: key, game, fade, sound and camera.
     internal static Camera Systems(params string[] p_clips)
     {
         GameData data = Resources.Load<GameData>("GameData");
-        if(data.m_shareSkin == null) {
-            // The skin card a shared skin is rendered from.
-            var share = Obj("ShareSkin");
-            share.AddComponent<Camera>();
-            share.AddComponent<SkinSettingDisplay>();
-            data.m_shareSkin = Engine.Prefab(share);
-        }
+        // The skin card a shared skin is rendered from.
+        var share = Obj("ShareSkin");
+        share.AddComponent<Camera>();
+        share.AddComponent<SkinSettingDisplay>();
+        data.m_shareSkin = Engine.Prefab(share);
         var game = Add<Game>("Game");
         game.m_data = data;
         game.m_prefabAnalytics = Engine.Prefab(Add<TrackingAnalytics>("Analytics").gameObject);
@@ -133,8 +118,6 @@ public static class SceneGame
         cam.gameObject.tag = "MainCamera";
         cam.orthographicSize = 10f;
         cam.transform.position = new Vector3(0f, 0f, -10f);
-        cam.gameObject.AddComponent<BlurBrightness>().enabled = false;
-        Add<AudioListener>("AudioListener");
         return cam;
     }
 
@@ -144,6 +127,8 @@ public static class SceneGame
         Camera cam = Systems("MusicGarden", "MusicNight", "MusicForest", "Rain", "Currency", "Hit", "Hit2",
             "Swap1", "Swap2", "Swap3", "BonusLoop", "BonusEnd", "SkinUnlock", "UIScrollStep", "TimerPause", "MissionPoint", "Destroy");
 
+        cam.gameObject.AddComponent<BlurBrightness>().enabled = false;
+        Add<AudioListener>("AudioListener");
         Add<BlurSystem>("BlurSystem");
         Add<ScreenshotSystem>("ScreenshotSystem");
         Add<LocalNotificationSystem>("LocalNotificationSystem");
@@ -211,7 +196,6 @@ public static class SceneGame
         skinAnimation.m_bonus = Obj("Bonus", player.transform);
         skinAnimation.m_bonusAnimation = Clip(skinAnimation.m_bonus, "BonusEnd");
         skinAnimation.m_bonusBackground = skinAnimation.m_bonus.AddComponent<MeshRenderer>();
-        skinAnimation.m_bonusBackground.enabled = false;
         GameObject impact = Fx("Impact"), impactSprite = Fx("ImpactSprite", 2f);
         skinAnimation.m_impact = impact;
         skinAnimation.m_impactSprite = impactSprite;
@@ -226,7 +210,7 @@ public static class SceneGame
         curveCamera.m_offset = 5f;
 
         // UI.
-        Transform canvas = Add<Canvas>("Canvas").transform;
+        Transform canvas = Tr("Canvas");
 
         var gc = Add<GameController>("GameController");
         gc.m_playerSkin = skin;
@@ -234,17 +218,16 @@ public static class SceneGame
         gc.m_speedCoef = 1.5f;
         gc.m_coefDistance = 10f;
         gc.m_audioSource = gc.gameObject.AddComponent<AudioSource>();
-        gc.m_animatorFlash = Anim(Obj("Flash", canvas), "Flash");
+        gc.m_animatorFlash = Add<Animator>("Flash", canvas);
         gc.m_tuto = Add<Image>("Tutorial", canvas);
         GameObject increment = Obj("ScoreIncrement");
-        increment.AddComponent<ReleaseAfterDelay>().m_delay = 1f;
+        increment.AddComponent<ReleaseAfterDelay>();
         Add<TextMesh>("Combo", increment.transform);
         gc.m_scoreIncrement = Engine.Prefab(increment);
         gc.m_gameOver = GameOver();
 
         // Taps anywhere go to the player; popups cover it.
         var touch = Add<PlayerController>("TouchArea", canvas);
-        touch.gameObject.AddComponent<Image>();
         touch.gameObject.AddComponent<DisableOnPopup>();
         touch.m_player = follower;
         GameObject splash = Obj("Splash");
@@ -291,7 +274,7 @@ public static class SceneGame
         menu.m_currency = Obj("CurrencyBar", canvas);
         var currency = Label("Currency", menu.m_currency.transform).gameObject.AddComponent<CurrencyDisplay>();
         currency.m_text = currency.GetComponent<Text>();
-        currency.m_animator = Anim(currency.gameObject, "ScoreUp");
+        currency.m_animator = currency.gameObject.AddComponent<Animator>();
         var score = Label("Score", canvas).gameObject.AddComponent<ScoreDisplay>();
         score.m_text = score.GetComponent<Text>();
         score.m_autoUpdate = true;
@@ -351,8 +334,6 @@ public static class SceneGame
     {
         var go = Obj(p_name);
         go.AddComponent<CircleCollider2D>().radius = 0.5f;
-        GameObject sprite = Obj("Sprite", go.transform);
-        sprite.AddComponent<SpriteRenderer>();
         var curveObject = go.AddComponent<CurveObject>();
         curveObject.m_bug = p_bug;
         curveObject.m_autoFlip = true;
@@ -364,7 +345,7 @@ public static class SceneGame
             destroyable.m_bug = p_bug;
             destroyable.m_audio = "Destroy";
             destroyable.m_impact = p_impact;
-            destroyable.m_gameObjects = new List<GameObject> { sprite };
+            destroyable.m_gameObjects = new List<GameObject> { Obj("Sprite", go.transform) };
         } else {
             go.AddComponent<Pickup>().m_bonus = p_name == "Bonus";
         }

@@ -9,15 +9,10 @@ public static class SceneMinigame
     public static void Build()
     {
         Systems("MusicMinigame", "Catch", "Win", "Lose");
-        Transform canvas = Add<Canvas>("Canvas").transform;
         // The minigame's controller takes the taps.
-        var system = Add<MinigameSystem>("TouchArea", canvas);
-        system.gameObject.AddComponent<Image>();
+        var system = Add<MinigameSystem>("TouchArea");
         system.m_hook = Tr("Hook");
         system.m_hook.position = new Vector3(0f, 5f, 0f);
-        var back = Btn("Back", canvas).gameObject.AddComponent<LoadScene>();
-        back.m_sceneName = "SceneGame";
-        back.GetComponent<Button>().onClick.AddListener(back.Load);
 
         // A skin walking across: its display, shadow and particles, and the "new" marker that follows it.
         var skin = Add<MinigameSkin>("MinigameSkin");
@@ -25,7 +20,7 @@ public static class SceneMinigame
         skin.transform.position = new Vector3(0f, -5f, 0f);
         skin.m_transform = skin.transform;
         skin.m_root = Tr("Root", skin.transform);
-        skin.m_animator = Anim(skin.gameObject, "Walk", "Catched");
+        skin.m_animator = skin.gameObject.AddComponent<Animator>();
         skin.m_skinDisplay = skin.m_root.gameObject.AddComponent<SkinDisplay>();
         skin.m_skinDisplay.m_shells = new List<SpriteRenderer> { Add<SpriteRenderer>("Shell", skin.m_root) };
         skin.m_skinDisplay.m_eyes = new List<SpriteRenderer> { Add<SpriteRenderer>("EyeLeft", skin.m_root), Add<SpriteRenderer>("EyeRight", skin.m_root) };

@@ -60,12 +60,6 @@ public class DisplayAdEvent
     public AdType m_type;
     public int m_currency;
     public int m_value;
-    public DisplayAdEvent(AdType p_type, int p_currency, int p_value)
-    {
-        m_type = p_type;
-        m_currency = p_currency;
-        m_value = p_value;
-    }
 }
 
 /// <summary>

@@ -5,16 +5,13 @@ using UnityEngine;
 /// <summary>
 /// The scene's sound player: clips are found by name in m_clips (a missing one plays nothing),
 /// sounds go to m_sfx or the caller's source, music to m_music. The user's mute flags silence them.
+/// The scene has no mixer effect, so EnableMixer has nothing to switch.
 /// </summary>
 public class AudioSystem : MonoBehaviour
 {
     public List<AudioClip> m_clips = new List<AudioClip>();
     public AudioSource m_sfx;
     public AudioSource m_music;
-    /// <summary>
-    /// The effect the mixer switches (e.g. a filter on the music), may be null.
-    /// </summary>
-    public Behaviour m_mixer;
 
     private static AudioSystem _instance;
 
@@ -87,18 +84,9 @@ public class AudioSystem : MonoBehaviour
 
     public static void EnableMixer(bool p_enable)
     {
-        if (_instance != null && _instance.m_mixer != null)
-        {
-            _instance.m_mixer.enabled = p_enable;
-        }
     }
 }
 
 public class AudioMuteEvent
 {
-    public MuteType m_type;
-    public AudioMuteEvent(MuteType p_type)
-    {
-        m_type = p_type;
-    }
 }

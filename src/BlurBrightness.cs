@@ -6,6 +6,6 @@ using UnityEngine;
 public class BlurBrightness : MonoBehaviour
 {
     public float m_desaturate;
-    public Color m_addColor = Color.black;
-    public Color m_multiplyColor = Color.white;
+    public Color m_addColor;
+    public Color m_multiplyColor;
 }
