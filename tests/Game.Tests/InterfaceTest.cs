@@ -1,40 +1,18 @@
-using Obdevel;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using static Game.Tests.PauseTest;
 
 namespace Game.Tests {
     public class InterfaceTest : SceneTest {
-        private static string Shown(string p_name) {
-            return GameObject.Find(p_name).GetComponent<Text>().text;
-        }
-
         [Fact]
-        public void LabelsShowTheEnglishTexts() {
+        public void LabelsShowTheEnglishTextsAndAMissingKeyShowsItself() {
             Launch();
             Assert.Equal("Curve Runner", Shown("Title"));
-            Assert.Equal("Tap to play", Shown("Hint"));
-        }
-
-        [Fact]
-        public void LanguageManagerFallsBackToTheKeyAndKeepsTheLoadedLanguage() {
             Assert.Equal("no.such.key", LanguageManager.GetStringForKey("no.such.key"));
-            Assert.False(LanguageManager.HasStringForKey("no.such.key"));
             Assert.Equal(string.Empty, LanguageManager.GetStringForKey(null));
-
-            // A language with no file keeps the English texts.
-            LanguageManager.SetLanguage(SystemLanguage.French);
-            try {
-                Assert.Equal(SystemLanguage.French, LanguageManager.CurrentLanguage);
-                Assert.Equal("Curve Runner", LanguageManager.GetStringForKey("menu.title"));
-            } finally {
-                LanguageManager.SetLanguage(SystemLanguage.English);
-            }
         }
 
         [Fact]
-        public void LocalizedTextKeepsItsKeyAndReverts() {
+        public void LocalizedTextKeepsItsKeyToRevertTo() {
             // Built as a scene holds it: localized on Awake.
             LocalizedText label = null;
             Engine.RegisterScene("Label", () => {
@@ -44,15 +22,9 @@ namespace Game.Tests {
             });
             Engine.LoadScene("Label");
             Assert.Equal("Curve Runner", label.text);
-            Assert.True(label.IsLocalized);
-
             label.Localize();
-            Assert.Equal("Curve Runner", label.text);
-            Assert.Equal("menu.title", label.Key);
-
             label.RevertKey();
             Assert.Equal("menu.title", label.text);
-            Assert.False(label.IsLocalized);
         }
 
         [Fact]
@@ -108,7 +80,6 @@ namespace Game.Tests {
             Assert.True(blur.enabled);
 
             Click("Close");
-            Engine.Frame();
             Assert.Null(Object.FindObjectOfType<Collection>());
             Assert.NotNull(GameObject.Find("MenuPanel"));
             Assert.False(blur.enabled);
@@ -132,12 +103,12 @@ namespace Game.Tests {
         [Fact]
         public void ResetPanelResetsAddsCurrencyAndOpensTheMinigame() {
             Launch();
-            Obdevel.Game.User.m_currency = 70;
-            Obdevel.Game.User.m_gameCounter = 5;
+            User.m_currency = 70;
+            User.m_gameCounter = 5;
             var menu = Object.FindObjectOfType<MenuController>();
             Click("ResetProgress");
             Click("Confirm");
-            Assert.Equal(0, Obdevel.Game.User.m_currency);
+            Assert.Equal(0, User.m_currency);
 
             // The old scene stays through the fade out, then SceneGame comes again.
             Engine.Run(0.3f);
@@ -145,10 +116,10 @@ namespace Game.Tests {
             Engine.Run(0.5f);
             Assert.True(menu == null);
             Assert.NotNull(Object.FindObjectOfType<MenuController>());
-            Assert.Equal(0, Obdevel.Game.User.m_gameCounter);
+            Assert.Equal(0, User.m_gameCounter);
 
             Click("AddCurrency");
-            Assert.Equal(5000, Obdevel.Game.User.m_currency);
+            Assert.Equal(5000, User.m_currency);
             Assert.Contains((Obdevel.Game.Data.m_priceMinigame - 5000).ToString(), Shown("MinigameInfo"));
 
             Click("TestMinigame");

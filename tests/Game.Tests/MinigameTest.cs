@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-using static Obdevel.Game;
 
 namespace Game.Tests {
     public class MinigameTest : SceneTest {
@@ -12,30 +10,28 @@ namespace Game.Tests {
         }
 
         // SceneGame again, so the menu sees the currency and skins at its Start.
-        private static void Relaunch(int p_currency, params int[] p_skins) {
+        private static void ReloadWith(int p_currency, params int[] p_skins) {
             User.m_currency = p_currency;
             User.m_skins.AddRange(p_skins);
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            Reload();
         }
 
         // From the menu with 150 and skin 5 the only minigame skin left: opens the minigame, holds
         // the skin at x, taps and waits for the way back.
         private static Seen PlayWithSkinAt(float p_x) {
             Launch();
-            Relaunch(150, 2, 3, 4);
+            ReloadWith(150, 2, 3, 4);
             var seen = new Seen();
             NotificationSystem.Subscribe(seen);
-            GameObject.Find("Minigame").GetComponent<Button>().onClick.Invoke();
-            Engine.Run(1f);
+            Click("Minigame");
+            Engine.Run(0.9f);
             // Only skins not owned cross: skin 5 alone.
             MinigameSkin skin = Assert.Single(Object.FindObjectsOfType<MinigameSkin>());
             Assert.Equal(5, skin.m_setting.m_id);
             skin.enabled = false;
             skin.transform.position = new Vector3(p_x, skin.transform.position.y, 0f);
 
-            Engine.PointerDown(GameObject.Find("TouchArea"));
-            Engine.Run(3f);
+            Tap(3f);
 
             Assert.Equal(50, User.m_currency);
             Assert.Equal(1, User.m_minigameCount);
@@ -65,11 +61,11 @@ namespace Game.Tests {
         [Fact]
         public void TheMinigameButtonNeedsASkinLeftAndThePrice() {
             Launch();
-            Relaunch(99);
+            ReloadWith(99);
             Assert.Null(GameObject.Find("Minigame"));
-            Relaunch(100, 2, 3, 4);
+            ReloadWith(100, 2, 3, 4);
             Assert.NotNull(GameObject.Find("Minigame"));
-            Relaunch(100, 5);
+            ReloadWith(100, 5);
             Assert.Null(GameObject.Find("Minigame"));
         }
     }

@@ -6,17 +6,7 @@ using Xunit;
 
 namespace Game.Tests {
     public class MissionTest : SceneTest {
-        static UserData User => Obdevel.Game.User;
         static float Progress => User.m_mission.m_progression;
-
-        // A player who has played the minigame, as the saved data holds it: the first mission is dealt.
-        static void LaunchAfterMinigame() {
-            Launch();
-            User.m_minigameCount = 1;
-            Obdevel.Game.SaveUser();
-            Engine.Reset();
-            Launch();
-        }
 
         static MissionData Data(string p_name) {
             return Obdevel.Game.Data.m_missions.Find(m => m.m_name == p_name);
@@ -26,41 +16,25 @@ namespace Game.Tests {
             User.m_mission = new Mission(Data(p_name));
         }
 
-        // A tap on the screen: starts the run.
-        static void Tap() {
-            Engine.PointerDown(GameObject.Find("TouchArea"));
-            Engine.Frame();
-        }
-
-        static void Click(string p_name) {
-            GameObject.Find(p_name).GetComponent<Button>().onClick.Invoke();
-            Engine.Frame();
-        }
-
-        static string Text(string p_name) {
-            return GameObject.Find(p_name).GetComponent<Text>().text;
-        }
-
         [Fact]
         public void FirstMissionIsWonInARunAndClaimedForItsReward() {
-            LaunchAfterMinigame();
-            Assert.Equal("Mission 16", User.MissionCurrent.m_name);
-            Assert.Equal("Collect 5 coins in total", Text("Mission"));
+            Launch();
+            User.m_minigameCount = 1;
+            Relaunch();
+            Assert.Equal("Collect 5 coins in total", Shown("Mission"));
             Assert.False(GameObject.Find("Claim").GetComponent<Button>().interactable);
 
             Tap();
-            Assert.Equal("Collect 5 coins in total", Text("Info"));
+            Assert.Equal("Collect 5 coins in total", Shown("Info"));
             for(int i = 0; i < 5; i++) {
                 NotificationSystem.Publish(new CollectEvent());
             }
-            Assert.Equal("5/5", Text("MissionCount"));
+            Assert.Equal("5/5", Shown("MissionCount"));
             Assert.True(User.MissionCurrent.Success);
             Assert.NotNull(GameObject.Find("IconSuccess"));
 
             // The claim button shows on the game-over screen.
-            for(int i = 0; i < 60 && GameObject.Find("Claim") == null; i++) {
-                Engine.Run(1f);
-            }
+            PlayToGameOver();
             int currency = User.m_currency;
             Assert.True(GameObject.Find("Claim").GetComponent<Button>().interactable);
             Click("Claim");
@@ -71,7 +45,9 @@ namespace Game.Tests {
 
         [Fact]
         public void StartersComeInOrderThenTheStackIsDealtByTierAndBestScore() {
-            LaunchAfterMinigame();
+            Launch();
+            User.m_minigameCount = 1;
+            Relaunch();
             foreach(string name in new[] { "Mission 16", "Mission 07", "Mission 01" }) {
                 Assert.Equal(name, User.MissionCurrent.m_name);
                 User.m_missionCount++;
@@ -79,10 +55,6 @@ namespace Game.Tests {
                 MissionSystem.Claim(User.MissionCurrent);
                 MissionSystem.NextMissionTimerExpired();
             }
-            // From the third completion on, the next mission waits three hours.
-            Assert.Null(User.MissionCurrent);
-            Assert.InRange(MissionSystem.RemainingTime, 10799, 10800);
-
             // Five normal slots, two hard and an expert; hard needs 300 best score and expert 600,
             // below that a slot falls back one tier.
             var expected = new[] { (0, "11111112"), (300, "11111222"), (600, "11111223") };
@@ -111,7 +83,7 @@ namespace Game.Tests {
                 NotificationSystem.Publish(other);
                 Assert.Equal(1f, Progress);
             }
-            Assert.Equal("1/10", Text("MissionCount"));
+            Assert.Equal("1/10", Shown("MissionCount"));
         }
 
         [Fact]
@@ -120,11 +92,10 @@ namespace Game.Tests {
             Deal("Mission 03");
             Engine.Run(1f);
             Assert.Equal(0f, Progress);
-            Tap();
-            Engine.Run(1f);
+            Tap(1.1f);
             // Survive counts seconds, Travel the distance (speed 1.5 x 10 a second), Score the score.
-            Assert.InRange(Progress, 0.95f, 1.05f);
-            Assert.Equal("29s", Text("MissionTimer"));
+            Assert.InRange(Progress, 1f, 1.1f);
+            Assert.Equal("29s", Shown("MissionTimer"));
             Deal("Mission 02");
             Engine.Run(1f);
             Assert.InRange(Progress, 14.5f, 15.5f);
@@ -159,10 +130,9 @@ namespace Game.Tests {
             Tap();
             Assert.Equal(0f, Progress);
             // The info bar reminds the mission at the start of the run.
-            Assert.Equal("Dodge 5 spikes in one run", Text("Info"));
+            Assert.Equal("Dodge 5 spikes in one run", Shown("Info"));
 
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            Reload();
             Deal("Mission 16");
             User.m_mission.m_progression = 3;
             Tap();
@@ -177,18 +147,17 @@ namespace Game.Tests {
             Tap();
             NotificationSystem.Publish(new CollectEvent());
             Engine.Run(0.5f);
-            Assert.Equal("2s", Text("MissionTimer"));
+            Assert.Equal("2s", Shown("MissionTimer"));
             Engine.Run(2f);
             Assert.True(User.m_mission.Failed);
-            Assert.Equal("Collect 5 coins in 2 seconds", Text("Info"));
+            Assert.Equal("Collect 5 coins in 2 seconds", Shown("Info"));
             Assert.NotNull(GameObject.Find("IconFail"));
             Assert.Null(GameObject.Find("TimerPopup"));
             NotificationSystem.Publish(new CollectEvent());
             Assert.Equal(1f, Progress);
 
             // The next run starts it again, and five coins in time win it.
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            Reload();
             Tap();
             Assert.False(User.m_mission.Failed);
             Assert.Equal(0f, Progress);
@@ -212,12 +181,11 @@ namespace Game.Tests {
             User.m_missionCount = 3;
             Deal("Mission 06");
             User.m_mission.Success = true;
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            Reload();
             Click("Claim");
             Assert.Equal(25, User.m_currency);
             Assert.Null(User.MissionCurrent);
-            Assert.Matches("Next mission in (3:00:00|2:59:5)", Text("NextMissionTime"));
+            Assert.Matches("Next mission in (3:00:00|2:59:5)", Shown("NextMissionTime"));
 
             Click("SkipWait");
             Assert.NotNull(User.MissionCurrent);

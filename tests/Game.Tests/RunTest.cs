@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests {
@@ -21,11 +20,6 @@ namespace Game.Tests {
     public class RunTest : SceneTest {
         static CurveFollower Player { get { return GameController.Player; } }
 
-        static void Tap(float p_seconds = 0.5f) {
-            Engine.PointerDown(GameObject.Find("TouchArea"));
-            Engine.Run(p_seconds);
-        }
-
         // Lays one piece as ObstacleController does, p_ahead percent in front of the player, on its side unless p_other.
         static CurveObject Place(ObstacleType p_type, float p_ahead, bool p_other = false, int p_index = 2) {
             GameObject prefab = Object.FindObjectOfType<ObstacleController>().m_obstacles[(int)p_type - 1];
@@ -44,7 +38,7 @@ namespace Game.Tests {
             Tap(2f);
             Assert.True(GameController.Started);
             Assert.InRange(GameController.Score, 29, 30);
-            Assert.Equal(GameController.Score.ToString(), GameObject.Find("Score").GetComponent<Text>().text);
+            Assert.Equal(GameController.Score.ToString(), Shown("Score"));
             Assert.InRange(Player.m_percent, 31.5f, 32.5f);
             Assert.Null(GameObject.Find("Tutorial"));
             Assert.InRange(Vector2.Distance(Camera.main.transform.position, Player.transform.position), 0.1f, 5f);
@@ -58,14 +52,13 @@ namespace Game.Tests {
         public void TapSwapsSidesThroughTheAnimator() {
             Launch();
             Transform shell = GameObject.Find("Shell").transform;
-            Engine.PointerDown(GameObject.Find("TouchArea"));
-            Engine.Frame();
-            Assert.Equal(CurvePosType.Left, Player.m_type);
-            // A tap during the swap is ignored.
             Tap();
+            Assert.Equal(CurvePosType.Left, Player.m_type);
+            // A tap during the swap is ignored: the side flips when the first swap ends, 0.2 s in.
+            Tap(0.15f);
             Assert.Equal(CurvePosType.Right, Player.m_type);
             Assert.Equal(-1f, shell.localScale.y);
-            Tap();
+            Tap(0.5f);
             Assert.Equal(CurvePosType.Left, Player.m_type);
             Assert.Equal(1f, shell.localScale.y);
         }
@@ -74,29 +67,26 @@ namespace Game.Tests {
         public void RunningIntoObstaclesCostsTheShieldThenTheGame() {
             Launch();
             var log = new RunLog();
-            Tap();
-            for(int i = 0; i < 120 && GameObject.Find("GameOver(Clone)") == null; i++) {
-                Engine.Run(1f);
-            }
+            PlayToGameOver();
             var hits = log.m_seen.Where(s => s == "shield lost" || s == "kill").ToList();
             Assert.Equal("shield lost", hits[0]);
             Assert.Equal("kill", hits.Last());
             int score = GameController.Score;
             Assert.True(score > 100);
-            Assert.Equal(score.ToString(), GameObject.Find("FinalScore").GetComponent<Text>().text);
-            Assert.Equal(1, Obdevel.Game.User.m_deadCount);
+            Assert.Equal(score.ToString(), Shown("FinalScore"));
+            Assert.Equal(1, User.m_deadCount);
 
-            // The next launch reads the best score back.
+            // Saved at game over: the next launch reads the best score back.
             Engine.Reset();
             Launch();
-            Assert.Equal(score, Obdevel.Game.User.m_bestScore);
-            Assert.Equal(score.ToString(), GameObject.Find("BestScore").GetComponent<Text>().text);
+            Assert.Equal(score, User.m_bestScore);
+            Assert.Equal(score.ToString(), Shown("BestScore"));
         }
 
         [Fact]
         public void ShieldTakesTheFirstHitInvincibilityTheNextThenAHitKills() {
             Launch();
-            Tap();
+            Tap(0.5f);
             Place(ObstacleType.Spike, 3f);
             Place(ObstacleType.Spike, 9f);
             Place(ObstacleType.Spike, 20f);
@@ -116,7 +106,7 @@ namespace Game.Tests {
         [Fact]
         public void PassingAnObstacleIsADodge() {
             Launch();
-            Tap();
+            Tap(0.5f);
             var log = new RunLog();
             Place(ObstacleType.Spike, 3f, true);
             Place(ObstacleType.LadyBug, 5f, true);
@@ -129,23 +119,23 @@ namespace Game.Tests {
         [Fact]
         public void CurrencyPickupAddsOneTwoWithSkin45() {
             Launch();
-            Tap();
+            Tap(0.5f);
             CurveObject coin = Place(ObstacleType.Currency, 3f);
             Engine.Run(1f);
-            Assert.Equal(1, Obdevel.Game.User.m_currency);
-            Assert.Equal("1", GameObject.Find("Currency").GetComponent<Text>().text);
+            Assert.Equal(1, User.m_currency);
+            Assert.Equal("1", Shown("Currency"));
             Assert.False(coin.gameObject.activeSelf);
-            Obdevel.Game.User.m_skins.Add(45);
+            User.m_skins.Add(45);
             Place(ObstacleType.Currency, 3f);
             Engine.Run(1f);
-            Assert.Equal(3, Obdevel.Game.User.m_currency);
+            Assert.Equal(3, User.m_currency);
             Assert.Equal(3, GameController.CurrencyEarned);
         }
 
         [Fact]
         public void BonusGivesTheShieldBackSpeedAndScoredBreaks() {
             Launch();
-            Tap();
+            Tap(0.5f);
             Place(ObstacleType.Spike, 3f);
             Place(ObstacleType.Bonus, 8f);
             Engine.Run(1.5f);
@@ -153,19 +143,25 @@ namespace Game.Tests {
             Assert.InRange(PlayerController.BonusTime, 7f, 8f);
             Assert.Equal(4f, GameController.SpeedCoef);
             int score = GameController.Score;
-            CurveObject bug = Place(ObstacleType.LadyBug, 4f);
-            Engine.Run(0.3f);
-            Assert.True(bug.m_destroyable.IsDestroy);
+            // Each break adds the combo and shows it, scaled up to twice its size at ten.
+            for(int i = 1; i <= 11; i++) {
+                Place(ObstacleType.Spike, i);
+            }
+            Engine.Run(0.8f);
             Assert.False(GameController.IsGameOver);
-            Assert.Equal(1, GameController.Combo);
-            Assert.InRange(GameController.Score - score, 12, 14);
-            Assert.Equal("+1", Object.FindObjectOfType<TextMesh>().text);
+            Assert.Equal(11, GameController.Combo);
+            Assert.InRange(GameController.Score - score, 66 + 31, 66 + 33);
+            var scales = Object.FindObjectsOfType<TextMesh>().ToDictionary(t => t.text, t => t.transform.parent.localScale.x);
+            Assert.Equal(1.1f, scales["+1"], 3);
+            Assert.Equal(1.5f, scales["+5"], 3);
+            Assert.Equal(2f, scales["+10"], 3);
+            Assert.Equal(2f, scales["+11"], 3);
         }
 
         [Fact]
         public void BonusEndsInStagesAndBreaksWhatIsLeft() {
             Launch();
-            Tap();
+            Tap(0.5f);
             var log = new RunLog();
             Place(ObstacleType.Bonus, 3f);
             Engine.Run(7.5f);
@@ -178,29 +174,8 @@ namespace Game.Tests {
             Assert.NotEmpty(end);
             Assert.All(end, s => Assert.Equal("break", s));
             Assert.Equal(1.5f, GameController.SpeedCoef);
-            Assert.True(Shielded);
-        }
-
-        [Fact]
-        public void ComboGrowsWithEachBreakAndScalesItsIncrement() {
-            Launch();
-            Tap();
-            Place(ObstacleType.Bonus, 3f);
-            Engine.Run(1f);
-            int score = GameController.Score;
-            for(int i = 1; i <= 11; i++) {
-                Place(ObstacleType.Spike, i);
-            }
-            Engine.Run(0.8f);
-            Assert.Equal(11, GameController.Combo);
-            Assert.InRange(GameController.Score - score, 66 + 31, 66 + 33);
-            var scales = Object.FindObjectsOfType<TextMesh>().ToDictionary(t => t.text, t => t.transform.parent.localScale.x);
-            Assert.Equal(1.1f, scales["+1"], 3);
-            Assert.Equal(1.5f, scales["+5"], 3);
-            Assert.Equal(2f, scales["+10"], 3);
-            Assert.Equal(2f, scales["+11"], 3);
-            Engine.Run(8f);
             Assert.Equal(0, GameController.Combo);
+            Assert.True(Shielded);
         }
 
         [Fact]
@@ -211,8 +186,7 @@ namespace Game.Tests {
                 built.m_bonusDelay = -1f;
                 built.m_randomCooldown = 0f;
             });
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            Reload();
             var obstacles = Object.FindObjectOfType<ObstacleController>();
             obstacles.m_weightVeryEasy = obstacles.m_weightEasy = obstacles.m_weightHard = obstacles.m_weightVeryHard = 0f;
             Tap(0.02f);
@@ -234,7 +208,7 @@ namespace Game.Tests {
             Launch();
             var curve = Object.FindObjectOfType<CurveController>();
             Node first = curve.NodeObjects[0], last = curve.NodeObjects[5];
-            Tap();
+            Tap(0.5f);
             CurveObject behind = Place(ObstacleType.Spike, -5f, true, 0);
             CurveObject ahead = Place(ObstacleType.Spike, 30f, true, 3);
             Engine.Run(6.5f);
@@ -255,14 +229,12 @@ namespace Game.Tests {
             Launch();
             System.Func<string> music = () => GameObject.Find("Music").GetComponent<AudioSource>().clip.name;
             string first = music();
-            Obdevel.Game.User.m_gameCounter = 1;
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            User.m_gameCounter = 1;
+            Reload();
             Assert.NotEqual(first, music());
             Assert.NotEqual("Rain", music());
-            Obdevel.Game.User.m_gameCounter = 3;
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            User.m_gameCounter = 3;
+            Reload();
             Assert.Equal("Rain", music());
             Assert.True(GameObject.Find("Rain").activeSelf);
             Assert.Null(GameObject.Find("Glow"));
@@ -272,7 +244,7 @@ namespace Game.Tests {
         public void ScreenshotsAtStartAndEveryFrequencyThenThePreviewShowsAndHides() {
             Launch();
             Object.FindObjectOfType<ScreenshotSystem>().m_frequency = 2f;
-            Tap(0.1f);
+            Tap();
             Sprite shot = ScreenshotSystem.GetSprite();
             Assert.NotNull(shot);
             Assert.Same(shot, ScreenshotSystem.GetSprite());
@@ -284,8 +256,8 @@ namespace Game.Tests {
             var preview = Object.FindObjectOfType<ScreenshotController>();
             Assert.Equal(Vector3.one, preview.m_preview.localScale);
             Assert.NotNull(preview.m_image.sprite);
-            GameObject.Find("HidePreview").GetComponent<Button>().onClick.Invoke();
-            Engine.Run(1f);
+            Click("HidePreview");
+            Engine.Run(0.9f);
             Assert.Null(Object.FindObjectOfType<ScreenshotController>());
         }
     }

@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 using Xunit;
 
 namespace Game.Tests {
-    public class ServiceTest : HostTest {
+    public class ServiceTest : SceneTest {
         // A signed-in player's platform, for what the stand-in never allows.
         class Platform : ISocialPlatform, ILocalUser {
             public bool authenticated { get; set; }
@@ -19,11 +19,6 @@ namespace Game.Tests {
             public void Authenticate(Action<bool> p_callback) { }
             public void ReportScore(long p_score, string p_board, Action<bool> p_callback) { m_reported = p_score; }
             public void ShowLeaderboardUI() { m_shown = true; }
-        }
-
-        static void Reload() {
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
         }
 
         [Fact]

@@ -1,53 +1,18 @@
-using System;
 using System.IO;
 using System.Linq;
-using Obdevel;
 using UnityEngine;
-using UnityEngine.Advertisements;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests {
-    // The host's commands for these tests, and the service stand-ins put back after each.
-    public abstract class HostTest : SceneTest, IDisposable {
-        protected static UserData User => Obdevel.Game.User;
-
-        protected static void Click(string p_name) {
-            GameObject.Find(p_name).GetComponent<Button>().onClick.Invoke();
-            Engine.Run(0.1f);
-        }
-
-        protected static void Swipe(int p_pages) {
+    public class SkinTest : SceneTest {
+        // The host's "swipe left", p_pages times.
+        static void Swipe(int p_pages) {
             for(int i = 0; i < p_pages; i++) {
                 Engine.Drag(UnityEngine.Object.FindObjectOfType<HorizontalScrollSnap>().gameObject, new Vector2(-Screen.width / 2f, 0f));
                 Engine.Run(0.1f);
             }
         }
 
-        // Taps to start and runs until the game-over screen is up.
-        protected static void PlayToGameOver() {
-            Engine.PointerDown(GameObject.Find("TouchArea"));
-            for(int i = 0; i < 120 && GameObject.Find("Replay") == null; i++) {
-                Engine.Run(0.5f);
-            }
-        }
-
-        protected static string Output(Action p_action) {
-            TextWriter out_ = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try { p_action(); } finally { Console.SetOut(out_); }
-            return writer.ToString();
-        }
-
-        public void Dispose() {
-            BillingStore.Clear();
-            Social.Active = null;
-            Advertisement.ready = true;
-        }
-    }
-
-    public class SkinTest : HostTest {
         [Fact]
         public void CollectionSelectsAnOwnedSkinForTheNextRun() {
             Launch();
@@ -118,17 +83,16 @@ namespace Game.Tests {
             Engine.Run(2f);
             Assert.Equal(0, User.m_currency);
             Assert.Contains(6, User.m_skins);
-            Assert.Equal("Honey", GameObject.Find("UnlockedSkin").GetComponent<Text>().text);
+            Assert.Equal("Honey", Shown("UnlockedSkin"));
         }
 
         [Fact]
         public void MilestoneShowsItsSkinPopupToSelect() {
             Launch();
             User.m_shareCount = 5;
-            Engine.LoadScene("SceneGame");
-            Engine.Frame();
+            Reload();
 
-            Assert.Equal("Sharer", GameObject.Find("UnlockedSkin").GetComponent<Text>().text);
+            Assert.Equal("Sharer", Shown("UnlockedSkin"));
             Click("Select");
             Assert.Equal(33, User.m_skinSelected);
             Assert.Contains(33, User.m_skins);
@@ -146,8 +110,7 @@ namespace Game.Tests {
                 User.m_deadCount = 200 - p_less;
                 User.m_giftCounter = 20 - p_less;
                 User.m_missionCount = 30 - p_less;
-                Engine.LoadScene("SceneGame");
-                Engine.Frame();
+                Reload();
             }
             Counters(1);
             Assert.Empty(User.m_animationSkinUnlocked);
@@ -158,10 +121,10 @@ namespace Game.Tests {
             // 36 shows; the rest wait in milestone order, the owned 35 left out.
             Assert.Equal(new[] { 39, 33, 40, 37, 34, 38 }, User.m_animationSkinUnlocked);
             Assert.Single(UnityEngine.Object.FindObjectsOfType<SkinSelection>());
-            Assert.Equal("Stubborn", GameObject.Find("UnlockedSkin").GetComponent<Text>().text);
+            Assert.Equal("Stubborn", Shown("UnlockedSkin"));
 
             Click("Close");
-            Assert.Equal("Viewer", GameObject.Find("UnlockedSkin").GetComponent<Text>().text);
+            Assert.Equal("Viewer", Shown("UnlockedSkin"));
             Assert.Single(UnityEngine.Object.FindObjectsOfType<SkinSelection>());
             Assert.Equal(new[] { 33, 40, 37, 34, 38 }, User.m_animationSkinUnlocked);
         }
