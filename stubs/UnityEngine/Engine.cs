@@ -112,6 +112,14 @@ namespace UnityEngine {
             }
         }
 
+        // The text screen: a text that changes prints "<object name>: <text>" on standard output.
+        internal static string Show(Component p_owner, string p_old, string p_new) {
+            if(p_new != p_old) {
+                Console.WriteLine(p_owner.gameObject.name + ": " + p_new);
+            }
+            return p_new;
+        }
+
         public static void PressKey(KeyCode p_key) => Input._pressed.Add(p_key);
 
         public static void PointerDown(GameObject p_target) {

@@ -252,12 +252,7 @@ namespace UnityEngine {
 
         public string text {
             get => _text;
-            set {
-                if(value != _text) {
-                    _text = value;
-                    Console.WriteLine(gameObject.name + ": " + value);
-                }
-            }
+            set => _text = Engine.Show(this, _text, value);
         }
     }
 

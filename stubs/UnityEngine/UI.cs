@@ -1,5 +1,4 @@
 // Stand-in for Unity's UI (UnityEngine.UI, Canvas, CanvasGroup, fonts): state only; a Text prints "<object name>: <text>" when its text changes.
-using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -37,12 +36,7 @@ namespace UnityEngine.UI {
 
         public string text {
             get => _text;
-            set {
-                if(value != _text) {
-                    _text = value;
-                    Console.WriteLine(gameObject.name + ": " + value);
-                }
-            }
+            set => _text = Engine.Show(this, _text, value);
         }
     }
 
