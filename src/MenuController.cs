@@ -167,12 +167,13 @@ public class MenuController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hiding a popup lets the next queued skin be shown.
+	/// Hiding a popup lets the next queued skin be shown, on the next frame, once the hide has
+	/// finished (menu and blur restored) so the new popup covers the menu again.
 	/// </summary>
 	public void HandleEvent(PopupHideEvent p_event) {
 		// The popup hidden is the skin's own (it covers the menu); its Destroy only lands at the end of the frame.
 		_skinUnlocked = null;
-		UpdateSkinUnlocked ();
+		Invoke ("UpdateSkinUnlocked", 0f);
 	}
 
 	public void HandleEvent(StartGameEvent p_event) {

@@ -125,6 +125,9 @@ namespace Game.Tests {
 
             Click("Close");
             Assert.Equal("Viewer", Shown("UnlockedSkin"));
+            // The second popup covers the menu as the first did.
+            Assert.Null(GameObject.Find("TouchArea"));
+            Assert.True(Camera.main.GetComponent<BlurBrightness>().enabled);
             Assert.Single(UnityEngine.Object.FindObjectsOfType<SkinSelection>());
             Assert.Equal(new[] { 33, 40, 37, 34, 38 }, User.m_animationSkinUnlocked);
         }
