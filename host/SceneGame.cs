@@ -476,6 +476,8 @@ public static class SceneGame
         collection.m_display.m_rarity = Label("Rarity", collection.m_display.transform);
         collection.m_display.m_specialHint = Label("SkinHint", collection.m_display.transform);
         collection.m_random = Obj("RandomSkin", root);
+        // The marker on the page of the skin just won.
+        collection.m_new = Obj("New", root, false);
         collection.m_play = Btn("Play", root, collection.SelectSkin).gameObject;
         collection.m_share = Btn("ShareSkin", root, collection.m_display.Share).gameObject;
         collection.m_shareLocked = Obj("ShareLocked", root);

@@ -11,6 +11,7 @@ public static class SceneMinigame
         Systems("MusicMinigame", "Catch", "Win", "Lose");
         // The minigame's controller takes the taps.
         var system = Add<MinigameSystem>("TouchArea");
+        system.gameObject.AddComponent<MinigameView>();
         system.m_hook = Tr("Hook");
         system.m_hook.position = new Vector3(0f, 5f, 0f);
 

@@ -22,7 +22,7 @@ public class MinigameSystem : MonoBehaviour, IPointerDownHandler
     public Transform m_hook;
     public int m_itemCount = 3;
     public float m_hookSpeed = 10f;
-    // A skin within this x distance of the hook when it reaches the ground is caught.
+    // A skin within this x distance of the hook when it reaches the ground is caught (twice as far with skin 46).
     public float m_catchDistance = 1f;
 
     private List<MinigameSkin> _skins = new List<MinigameSkin>();
@@ -74,7 +74,7 @@ public class MinigameSystem : MonoBehaviour, IPointerDownHandler
         float top = m_hook.position.y;
         yield return MoveHook(m_prefabSkin.transform.position.y);
 
-        MinigameSkin caught = _skins.Find(s => Mathf.Abs(s.m_transform.position.x - m_hook.position.x) < m_catchDistance);
+        MinigameSkin caught = _skins.Find(s => Mathf.Abs(s.m_transform.position.x - m_hook.position.x) < m_catchDistance * (Game.User.m_skins.Contains((int)SpecialSkin.DoubleMinigame) ? 2f : 1f));
         if(caught != null) {
             caught.Catch(m_hook);
             AudioSystem.PlaySFX("Catch");

@@ -16,11 +16,12 @@ namespace Game.Tests {
             Reload();
         }
 
-        // From the menu with 150 and skin 5 the only minigame skin left: opens the minigame, holds
-        // the skin at x, taps and waits for the way back.
-        private static Seen PlayWithSkinAt(float p_x) {
+        // From the menu with 150 and skin 5 the only minigame skin left (and the given skins owned):
+        // opens the minigame, holds the skin at x, taps and waits for the way back.
+        private static Seen PlayWithSkinAt(float p_x, params int[] p_skins) {
             Launch();
             ReloadWith(150, 2, 3, 4);
+            User.m_skins.AddRange(p_skins);
             var seen = new Seen();
             NotificationSystem.Subscribe(seen);
             Click("Minigame");
@@ -52,10 +53,16 @@ namespace Game.Tests {
 
         [Fact]
         public void ASkinAwayFromTheHookIsAMiss() {
-            Seen seen = PlayWithSkinAt(2f);
+            Seen seen = PlayWithSkinAt(1.5f);
             Assert.DoesNotContain(5, User.m_skins);
             Assert.Null(seen.m_event);
             Assert.Equal(1, User.m_minigameFailCount);
+        }
+
+        [Fact]
+        public void Skin46DoublesTheCatchDistance() {
+            PlayWithSkinAt(1.5f, (int)SpecialSkin.DoubleMinigame);
+            Assert.Contains(5, User.m_skins);
         }
 
         [Fact]
