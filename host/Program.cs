@@ -1,4 +1,4 @@
-// The start: does Unity's part. Registers the scenes, loads SceneGame and runs frames from typed commands.
+// The start: does Unity's part. Registers the scenes, loads the splash up to SceneGame's menu and runs frames from typed commands.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -8,9 +8,14 @@ public static class Program
 {
     public static void Main()
     {
+        Engine.RegisterScene("SceneSplash", SceneSplash.Build);
         Engine.RegisterScene("SceneGame", SceneGame.Build);
         Engine.RegisterScene("SceneMinigame", SceneMinigame.Build);
-        Engine.LoadScene("SceneGame");
+        Engine.LoadScene("SceneSplash");
+        // The splash's frames, until SceneGame is loaded and its menu has started.
+        while(UnityEngine.Object.FindObjectOfType<MenuController>() == null) {
+            Engine.Frame();
+        }
         Engine.Frame();
 
         string line;

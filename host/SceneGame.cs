@@ -312,7 +312,10 @@ public static class SceneGame
         pause.m_pauseButton = Btn("Pause", canvas, pause.Pause).gameObject;
         pause.m_resume = Label("Countdown", canvas);
         var pausePopup = Add<Resume>("PausePopup");
-        Localized("Paused", pausePopup.transform, "pause.title");
+        // Its authored text is the key, localized on Awake.
+        var pausedTitle = Add<LocalizedText>("Paused", pausePopup.transform);
+        pausedTitle.m_Localized = true;
+        pausedTitle.text = "pause.title";
         Btn("Resume", pausePopup.transform, pausePopup.Trigger);
         pause.m_pauseMenu = Engine.Prefab(pausePopup.gameObject);
 

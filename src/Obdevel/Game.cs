@@ -496,6 +496,12 @@ public class GameController : MonoBehaviour {
             // Subscribers get the delayed event before the immediate one.
             NotificationSystem.Publish(new StartGameEvent(true));
             NotificationSystem.Publish(new StartGameEvent(false));
+
+            // This game counts for the unfinished mission once GameStart has reported the count before it.
+            Mission mission = Game.User.MissionCurrent;
+            if(mission != null && !mission.Finished) {
+                mission.m_gameCount++;
+            }
         }
     }
     

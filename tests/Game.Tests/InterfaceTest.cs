@@ -28,23 +28,20 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void LoadSceneAutoLoadsBetweenAnOutAndAnInFade() {
-            Launch();
+        public void SplashAutoLoadsSceneGameBetweenAnOutAndAnInFade() {
+            Launch("SceneSplash");
             var system = Object.FindObjectOfType<SceneSystem>();
-            var load = new GameObject("Splash").AddComponent<LoadScene>();
-            load.m_sceneName = "SceneMinigame";
-            load.m_autoLoad = 0.5f;
 
-            Engine.Run(0.45f);
+            Engine.Run(0.95f);
             Assert.False(system.m_root.activeSelf);
-            // Fading out, the old scene still there.
+            // Fading out, the splash still there.
             Engine.Run(0.3f);
             Assert.True(system.m_root.activeSelf);
             Assert.InRange(system.m_canvasGroup.alpha, 0.01f, 0.99f);
-            Assert.Null(Object.FindObjectOfType<MinigameSystem>());
+            Assert.Null(Object.FindObjectOfType<MenuController>());
             // Loaded, fading in.
             Engine.Run(0.5f);
-            Assert.NotNull(Object.FindObjectOfType<MinigameSystem>());
+            Assert.NotNull(Object.FindObjectOfType<MenuController>());
             Assert.InRange(system.m_canvasGroup.alpha, 0.01f, 0.99f);
             Engine.Run(0.5f);
             Assert.Equal(0f, system.m_canvasGroup.alpha);

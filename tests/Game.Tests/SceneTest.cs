@@ -33,11 +33,12 @@ namespace Game.Tests {
             Advertisement.ready = true;
         }
 
-        // Starts the game as the host does: the scenes registered, SceneGame loaded, one frame.
-        protected static void Launch() {
+        // Starts the game as the host does, the scenes registered, but from SceneGame unless told: one frame.
+        protected static void Launch(string p_scene = "SceneGame") {
+            Engine.RegisterScene("SceneSplash", SceneSplash.Build);
             Engine.RegisterScene("SceneGame", SceneGame.Build);
             Engine.RegisterScene("SceneMinigame", SceneMinigame.Build);
-            Engine.LoadScene("SceneGame");
+            Engine.LoadScene(p_scene);
             Engine.Frame();
         }
 

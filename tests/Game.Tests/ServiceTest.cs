@@ -138,14 +138,22 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AnalyticsPrintsGameEventsAcrossSceneLoads() {
+        public void AnalyticsPrintsGameEventsAcrossSceneLoadsWithTheMissionsGameCount() {
             Launch();
-            PlayToGameOver();
+            // Collect 5 coins in total.
+            User.m_mission = new Mission(Obdevel.Game.Data.m_missions[0]);
+            string first = Output(PlayToGameOver);
             Reload();
-            string output = Output(PlayToGameOver);
+            User.m_mission.m_progression = 4;
+            string second = Output(() => {
+                Tap();
+                NotificationSystem.Publish(new CollectEvent());
+            });
 
-            Assert.Single(output.Split("Analytics: GameStart MissionName=Empty").Skip(1));
-            Assert.Contains("Analytics: GameOver Timer=", output);
+            Assert.Contains("Analytics: GameStart MissionName=Mission 16 MissionGameCount=1", first);
+            Assert.Contains("Analytics: GameOver Timer=", first);
+            Assert.Contains("Analytics: GameStart MissionName=Mission 16 MissionGameCount=0", second);
+            Assert.Contains("Analytics: MissionSuccess MissionGameCount=2 MissionName=Mission 16", second);
         }
     }
 }
