@@ -112,12 +112,22 @@ namespace UnityEngine {
             }
         }
 
-        // The text screen: a text that changes prints "<object name>: <text>" on standard output.
+        // The text screen: a shown text that changes prints "<object name>: <text>" on standard output; a hidden one prints nothing.
         internal static string Show(Component p_owner, string p_old, string p_new) {
-            if(p_new != p_old) {
+            if(p_new != p_old && p_owner.gameObject._shown) {
                 Console.WriteLine(p_owner.gameObject.name + ": " + p_new);
             }
             return p_new;
+        }
+
+        // An object that becomes shown prints the texts it holds (an empty one prints nothing).
+        static void Shown(GameObject p_go) {
+            foreach(Component c in p_go._components.ToArray()) {
+                string text = c is UI.Text t ? t.text : (c as TextMesh)?.text;
+                if(!string.IsNullOrEmpty(text)) {
+                    Console.WriteLine(p_go.name + ": " + text);
+                }
+            }
         }
 
         public static void PressKey(KeyCode p_key) => Input._pressed.Add(p_key);
@@ -193,10 +203,16 @@ namespace UnityEngine {
             return p_object;
         }
 
-        // Brings the object's behaviours in line with its state: Awake once when first active, then OnEnable/OnDisable.
+        // Brings the object in line with its state: its texts print when it becomes shown; its behaviours get Awake once when first active, then OnEnable/OnDisable.
         internal static void Refresh(GameObject p_go) {
             if(_hold > 0) {
                 return;
+            }
+            if(p_go._shown != p_go.activeInHierarchy) {
+                p_go._shown = !p_go._shown;
+                if(p_go._shown) {
+                    Shown(p_go);
+                }
             }
             foreach(Component c in p_go._components.ToArray()) {
                 if(!(c is Behaviour b) || b._destroyed) {

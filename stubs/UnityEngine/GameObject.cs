@@ -6,7 +6,8 @@ namespace UnityEngine {
     public sealed class GameObject : Object {
         internal List<Component> _components = new List<Component>();
         internal Transform _transform;
-        internal bool _activeSelf = true, _keep, _prefab, _dying;
+        // _shown: active in the hierarchy as the engine last brought it in line (texts print only then).
+        internal bool _activeSelf = true, _keep, _prefab, _dying, _shown;
         public string tag = "Untagged";
 
         public GameObject(string p_name) {

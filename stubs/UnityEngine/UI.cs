@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI (UnityEngine.UI, Canvas, CanvasGroup, fonts): state only; a Text prints "<object name>: <text>" when its text changes.
+// Stand-in for Unity's UI (UnityEngine.UI, Canvas, CanvasGroup, fonts): state only; a Text prints "<object name>: <text>" when its text changes while shown, and when it becomes shown.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
