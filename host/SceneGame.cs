@@ -110,6 +110,7 @@ public static class SceneGame
         var audio = Add<AudioSystem>("AudioSystem");
         audio.m_sfx = audio.gameObject.AddComponent<AudioSource>();
         audio.m_music = Add<AudioSource>("Music", audio.transform);
+        audio.m_music.gameObject.AddComponent<MusicView>();
         foreach(string clip in p_clips) {
             audio.m_clips.Add(new AudioClip { name = clip });
         }

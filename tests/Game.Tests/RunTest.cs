@@ -226,18 +226,32 @@ namespace Game.Tests {
 
         [Fact]
         public void EachNewGameTakesAnotherEnvironmentAndEveryFourthRains() {
-            Launch();
-            System.Func<string> music = () => GameObject.Find("Music").GetComponent<AudioSource>().clip.name;
-            string first = music();
-            User.m_gameCounter = 1;
-            Reload();
-            Assert.NotEqual(first, music());
-            Assert.NotEqual("Rain", music());
-            User.m_gameCounter = 3;
-            Reload();
-            Assert.Equal("Rain", music());
-            Assert.True(GameObject.Find("Rain").activeSelf);
-            Assert.Null(GameObject.Find("Glow"));
+            // Each game prints its music: that of the environment whose glow it shows, or the rain's every fourth game.
+            var heard = new HashSet<string>();
+            Obdevel.Environment previous = null;
+            // Two rains at least, then until every music was heard.
+            for(int game = 0; game < 8 || heard.Count < 4 && game < 40; game++) {
+                string output = Output(() => {
+                    if(game == 0) {
+                        Launch();
+                    } else {
+                        User.m_gameCounter = game;
+                        Reload();
+                    }
+                });
+                var controller = Object.FindObjectOfType<EnvironmentController>();
+                Obdevel.Environment environment = controller.m_data.m_environments.Find(e => e.m_glow.Equals(controller.m_glow.color));
+                Assert.NotNull(environment);
+                Assert.NotSame(previous, environment);
+                previous = environment;
+                bool rain = game % 4 == 3;
+                string music = rain ? "Rain" : environment.m_audio;
+                Assert.Equal(new[] { "Music: " + music }, output.Split('\n').Where(l => l.StartsWith("Music: ")));
+                heard.Add(music);
+                Assert.Equal(rain, GameObject.Find("Rain") != null);
+                Assert.Equal(!rain, GameObject.Find("Glow") != null);
+            }
+            Assert.Equal(new[] { "MusicGarden", "MusicNight", "MusicForest", "Rain" }.OrderBy(m => m), heard.OrderBy(m => m));
         }
 
         [Fact]
