@@ -14,6 +14,8 @@ public static class Program
         Engine.Frame();
 
         string line;
+        // In the background (between pause-app and resume-app) the app runs no frames.
+        bool paused = false;
         while(!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
             string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             if(words.Length == 0) {
@@ -25,7 +27,9 @@ public static class Program
             switch(words[0]) {
                 case "quit":
                     // Quitting is closing the app: it goes to the background first.
-                    Engine.ApplicationPause(true);
+                    if(!paused) {
+                        Engine.ApplicationPause(true);
+                    }
                     return;
                 case "tap":
                     // The touch area carries the pointer handler (PlayerController, or the minigame's).
@@ -63,15 +67,19 @@ public static class Program
                     break;
                 case "wait":
                     if(float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
-                        Engine.Run(seconds);
+                        if(!paused) {
+                            Engine.Run(seconds);
+                        }
                         continue;
                     }
                     Console.WriteLine("error: wait SECONDS");
                     break;
                 case "pause-app":
+                    paused = true;
                     Engine.ApplicationPause(true);
                     break;
                 case "resume-app":
+                    paused = false;
                     Engine.ApplicationPause(false);
                     break;
                 default:
@@ -79,11 +87,13 @@ public static class Program
                     continue;
             }
             // A few frames so the result shows.
-            Engine.Run(0.1f);
+            if(!paused) {
+                Engine.Run(0.1f);
+            }
         }
 
         // End of input closes the app as a phone does: it goes to the background.
-        if(!Engine.QuitRequested) {
+        if(!Engine.QuitRequested && !paused) {
             Engine.ApplicationPause(true);
         }
     }
