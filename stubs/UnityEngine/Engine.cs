@@ -203,16 +203,10 @@ namespace UnityEngine {
             return p_object;
         }
 
-        // Brings the object in line with its state: its texts print when it becomes shown; its behaviours get Awake once when first active, then OnEnable/OnDisable.
+        // Brings the object in line with its state: its behaviours get Awake once when first active, then OnEnable/OnDisable; then its texts print if it became shown.
         internal static void Refresh(GameObject p_go) {
             if(_hold > 0) {
                 return;
-            }
-            if(p_go._shown != p_go.activeInHierarchy) {
-                p_go._shown = !p_go._shown;
-                if(p_go._shown) {
-                    Shown(p_go);
-                }
             }
             foreach(Component c in p_go._components.ToArray()) {
                 if(!(c is Behaviour b) || b._destroyed) {
@@ -231,6 +225,13 @@ namespace UnityEngine {
                     m.StopAllCoroutines();
                 }
                 Send(b, live ? "OnEnable" : "OnDisable");
+            }
+            // After Awake and OnEnable, so a text shows as they leave it.
+            if(p_go._shown != p_go.activeInHierarchy) {
+                p_go._shown = !p_go._shown;
+                if(p_go._shown) {
+                    Shown(p_go);
+                }
             }
         }
 
