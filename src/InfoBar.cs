@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows a message or the current mission in the bar for a few seconds, then hides it (the text is
-/// cleared so the next one prints). A mission reminder does not cover a message still showing.
+/// Shows a message or the current mission in the bar for a few seconds, then hides it.
+/// A mission reminder does not cover a message still showing.
 /// m_root must be a child, so Update keeps running while it is hidden.
 /// </summary>
 public class InfoBar : MonoBehaviour
@@ -66,7 +66,6 @@ public class InfoBar : MonoBehaviour
             if (_timer <= 0)
             {
                 _type = InfoType.None;
-                m_text.text = string.Empty;
                 m_root.SetActive(false);
             }
         }

@@ -16,6 +16,8 @@ namespace UnityEngine {
         internal static List<(MonoBehaviour owner, string method, double time)> _invokes = new List<(MonoBehaviour owner, string method, double time)>();
         internal static List<Object> _destroys = new List<Object>();
         internal static string _pendingScene;
+        // Objects that became shown this frame: their texts print at its end.
+        static List<GameObject> _newlyShown = new List<GameObject>();
         // While above zero (scene building, cloning), Awake/OnEnable wait.
         internal static int _hold;
         static Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
@@ -105,6 +107,12 @@ namespace UnityEngine {
                 _destroys.RemoveAt(0);
                 DestroyNow(o);
             }
+            foreach(GameObject go in _newlyShown.ToArray()) {
+                _newlyShown.Remove(go);
+                if(go._shown && !go._dying) {
+                    Shown(go);
+                }
+            }
             if(_pendingScene != null) {
                 string scene = _pendingScene;
                 _pendingScene = null;
@@ -112,15 +120,15 @@ namespace UnityEngine {
             }
         }
 
-        // The text screen: a shown text that changes prints "<object name>: <text>" on standard output; a hidden one prints nothing.
+        // The text screen: a shown text that changes prints "<object name>: <text>" on standard output; a hidden one, or one whose object waits to print at the end of the frame, prints nothing.
         internal static string Show(Component p_owner, string p_old, string p_new) {
-            if(p_new != p_old && p_owner.gameObject._shown) {
+            if(p_new != p_old && p_owner.gameObject._shown && !_newlyShown.Contains(p_owner.gameObject)) {
                 Console.WriteLine(p_owner.gameObject.name + ": " + p_new);
             }
             return p_new;
         }
 
-        // An object that becomes shown prints the texts it holds (an empty one prints nothing).
+        // At the end of the frame it became shown in, an object prints the texts it holds (an empty one prints nothing).
         static void Shown(GameObject p_go) {
             foreach(Component c in p_go._components.ToArray()) {
                 string text = c is UI.Text t ? t.text : (c as TextMesh)?.text;
@@ -189,6 +197,7 @@ namespace UnityEngine {
             _coroutines.Clear();
             _invokes.Clear();
             _destroys.Clear();
+            _newlyShown.Clear();
             _input.Clear();
             _contacts.Clear();
             _pendingScene = null;
@@ -203,7 +212,7 @@ namespace UnityEngine {
             return p_object;
         }
 
-        // Brings the object in line with its state: its behaviours get Awake once when first active, then OnEnable/OnDisable; then its texts print if it became shown.
+        // Brings the object in line with its state: its behaviours get Awake once when first active, then OnEnable/OnDisable; one that became shown prints its texts at the end of the frame.
         internal static void Refresh(GameObject p_go) {
             if(_hold > 0) {
                 return;
@@ -226,11 +235,10 @@ namespace UnityEngine {
                 }
                 Send(b, live ? "OnEnable" : "OnDisable");
             }
-            // After Awake and OnEnable, so a text shows as they leave it.
             if(p_go._shown != p_go.activeInHierarchy) {
                 p_go._shown = !p_go._shown;
-                if(p_go._shown) {
-                    Shown(p_go);
+                if(p_go._shown && !_newlyShown.Contains(p_go)) {
+                    _newlyShown.Add(p_go);
                 }
             }
         }

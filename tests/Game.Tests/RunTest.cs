@@ -144,10 +144,12 @@ namespace Game.Tests {
             Assert.Equal(4f, GameController.SpeedCoef);
             int score = GameController.Score;
             // Each break adds the combo and shows it, scaled up to twice its size at ten.
-            for(int i = 1; i <= 11; i++) {
-                Place(ObstacleType.Spike, i);
-            }
-            Engine.Run(0.8f);
+            string output = Output(() => {
+                for(int i = 1; i <= 11; i++) {
+                    Place(ObstacleType.Spike, i);
+                }
+                Engine.Run(0.8f);
+            });
             Assert.False(GameController.IsGameOver);
             Assert.Equal(11, GameController.Combo);
             Assert.InRange(GameController.Score - score, 66 + 31, 66 + 33);
@@ -156,6 +158,13 @@ namespace Game.Tests {
             Assert.Equal(1.5f, scales["+5"], 3);
             Assert.Equal(2f, scales["+10"], 3);
             Assert.Equal(2f, scales["+11"], 3);
+            // Once the first labels are back in the pool, the next break reuses one: each increment prints once, in order.
+            output += Output(() => {
+                Engine.Run(0.5f);
+                Place(ObstacleType.Spike, 1f);
+                Engine.Run(0.5f);
+            });
+            Assert.Equal(Enumerable.Range(1, 12).Select(i => "Combo: +" + i), output.Split('\n').Where(l => l.StartsWith("Combo: ")).Select(l => l.TrimEnd()));
         }
 
         [Fact]
