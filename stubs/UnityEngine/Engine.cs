@@ -107,12 +107,12 @@ namespace UnityEngine {
                 _destroys.RemoveAt(0);
                 DestroyNow(o);
             }
-            foreach(GameObject go in _newlyShown.ToArray()) {
-                _newlyShown.Remove(go);
+            foreach(GameObject go in _newlyShown) {
                 if(go._shown && !go._dying) {
                     Shown(go);
                 }
             }
+            _newlyShown.Clear();
             if(_pendingScene != null) {
                 string scene = _pendingScene;
                 _pendingScene = null;
