@@ -104,7 +104,7 @@ public static class SceneGame
         var scene = Add<SceneSystem>("SceneSystem");
         scene.m_root = Obj("Fade", scene.transform, false);
         scene.m_canvasGroup = scene.m_root.AddComponent<CanvasGroup>();
-        scene.m_animationCurve = AnimationCurve.EaseInOut(0f, 1f, 1f, 0f);
+        scene.m_animationCurve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
         scene.m_time = 0.5f;
 
         var audio = Add<AudioSystem>("AudioSystem");

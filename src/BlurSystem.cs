@@ -27,7 +27,6 @@ public class BlurSystem : MonoBehaviour {
         // Branches on the blur's current state, so callers must set _blur.enabled before calling
         // this.
         if(_blur.enabled) {
-            _otherCameras.Clear();
             Camera me = Camera.main;
             foreach(Camera cam in Camera.allCameras) {
                 if(cam != me) {
@@ -43,6 +42,8 @@ public class BlurSystem : MonoBehaviour {
                     cam.enabled = true;
                 }
             }
+            // Cleared only once they are back on: a camera already off is not in allCameras.
+            _otherCameras.Clear();
         }
     }
 

@@ -46,16 +46,16 @@ public class CryptoSystem : Singleton<CryptoSystem> {
 
     public static byte[] EncryptionBytes(byte[] p_input)
     {
-        var aes = CreateAes();
-        var encryptor = aes.CreateEncryptor();
+        using var aes = CreateAes();
+        using var encryptor = aes.CreateEncryptor();
         return encryptor.TransformFinalBlock(p_input, 0, p_input.Length);
     }
 
     public static string EncryptionWithKey(string p_text, string p_key)
     {
         var b = System.Text.Encoding.Unicode.GetBytes(p_text);
-        var aes = CreateAesWithKey(p_key);
-        var encryptor = aes.CreateEncryptor();
+        using var aes = CreateAesWithKey(p_key);
+        using var encryptor = aes.CreateEncryptor();
         var bytes = encryptor.TransformFinalBlock(b, 0, b.Length);
         return Convert.ToBase64String(bytes);
     }
@@ -69,8 +69,8 @@ public class CryptoSystem : Singleton<CryptoSystem> {
 
     public static byte[] DecryptionBytes(byte[] p_input)
     {
-        var aes = CreateAes();
-        var decryptor = aes.CreateDecryptor();
+        using var aes = CreateAes();
+        using var decryptor = aes.CreateDecryptor();
         return decryptor.TransformFinalBlock(p_input, 0, p_input.Length);
     }
 }

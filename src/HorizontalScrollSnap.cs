@@ -50,8 +50,8 @@ public class HorizontalScrollSnap : MonoBehaviour,IBeginDragHandler, IEndDragHan
 
         _lerp = false;
 
-        // With one screen the divisor is zero and the float result is NaN or infinity.
-        _scroll_rect.horizontalNormalizedPosition = (float)(_currentScreen - 1) / (float)(_screens - 1);
+        // With one screen there is nothing to scroll, and the position stays 0.
+        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)(_currentScreen) / (float)(_screens - 1) : 0f;
     }
 
     public void AddChild(GameObject GO)
@@ -67,9 +67,8 @@ public class HorizontalScrollSnap : MonoBehaviour,IBeginDragHandler, IEndDragHan
     public void RefreshPos()
     {
         DistributePages();
-        // Unlike Start, this does not subtract 1, so page n maps to n / (screens - 1). For example
-        // page 2 of 5 gives 0.5.
-        _scroll_rect.horizontalNormalizedPosition = (float)(_currentScreen) / (float)(_screens - 1);
+        // As in Start, page n maps to n / (screens - 1). For example page 2 of 5 gives 0.5.
+        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)(_currentScreen) / (float)(_screens - 1) : 0f;
     }
 	
     private void Update()
@@ -198,7 +197,7 @@ public class HorizontalScrollSnap : MonoBehaviour,IBeginDragHandler, IEndDragHan
             _currentScreen = _screens - 1;
         }
 
-        _scroll_rect.horizontalNormalizedPosition = (float)(_currentScreen) / (float)(_screens - 1);
+        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)(_currentScreen) / (float)(_screens - 1) : 0f;
     }
 
     public void OnValueChanged(Vector2 p_scrollPos)

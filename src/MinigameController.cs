@@ -16,9 +16,6 @@ public class MinigameController : MonoBehaviour {
 	private void Start () {
 		NotificationSystem.Subscribe (this);
 
-		// Availability is computed once at Start; later currency changes only update the text, not
-		// this flag.
-		_minigameAvailable = MinigameSystem.SkinAvailable() && Obdevel.Game.User.m_currency >= Obdevel.Game.Data.m_priceMinigame;
 		UpdateDisplay ();
 	}
 
@@ -32,12 +29,15 @@ public class MinigameController : MonoBehaviour {
 
 	public void OpenMinigame() {
 		if (_minigameAvailable == true) {
-			// Does nothing unless a skin was available and affordable when the menu started.
+			// Does nothing unless a skin was available and affordable at the last display update.
 			SceneSystem.Load ("SceneMinigame");
 		}
 	}
 
 	public void UpdateDisplay() {
+		// Computed again on each currency update, so the button follows the currency.
+		_minigameAvailable = MinigameSystem.SkinAvailable() && Obdevel.Game.User.m_currency >= Obdevel.Game.Data.m_priceMinigame;
+
 		if (m_text != null) {
 			// Shows the currency still needed, e.g. price 100 with 30 held gives 70; the result
 			// goes negative once the player can afford it.

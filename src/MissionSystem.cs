@@ -277,9 +277,9 @@ public class MissionSystem : MonoBehaviour
             if (mission.Data.m_type == MissionType.SessionWithTimer &&
                 GameController.CurrentTime >= mission.Data.m_timer)
             {
-                // Reaching the time limit settles the mission: progress equal to the goal succeeds
+                // Reaching the time limit settles the mission: progress at or past the goal succeeds
                 // and anything else fails.
-                if (mission.m_progression == mission.Data.m_goalValue)
+                if (mission.m_progression >= mission.Data.m_goalValue)
                 {
                     CheckMissionSuccess(mission);
                 }

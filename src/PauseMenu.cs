@@ -69,6 +69,8 @@ public class PauseMenu : MonoBehaviour
         {
             BlurSystem.BlurScreen(BlurMode.Normal);
             GameController.IsPaused = true;
+            // A resume countdown still running stops here; Resume starts a new one.
+            StopAllCoroutines();
 
             // Only one popup exists at a time, so repeated Pause calls reuse it.
             if (m_pauseMenu != null && _pauseMenu == null)

@@ -39,21 +39,21 @@ public class SceneSystem : MonoBehaviour
 
     public static void StartFadeInOut(Action p_onTransition)
     {
-        // An Out fade runs first and the transition waits for it, unless an Out fade was the last
-        // one (the screen is already fading out): then the transition runs at once. Either way an
-        // In fade follows.
-        if(Instance._fade != FadeMode.Out)
+        // If the last fade was Out (the overlay is hidden), an In fade covers the screen first and
+        // the transition waits for it. Otherwise the transition runs at once. Either way an Out
+        // fade follows and uncovers the new scene.
+        if(Instance._fade == FadeMode.Out)
         {
-            StartFade(FadeMode.Out, () =>
+            StartFade(FadeMode.In, () =>
             {
                 p_onTransition();
-                StartFade(FadeMode.In);
+                StartFade(FadeMode.Out);
             });
         }
         else
         {
             p_onTransition();
-            StartFade(FadeMode.In);
+            StartFade(FadeMode.Out);
         }
     }
 

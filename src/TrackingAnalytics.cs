@@ -31,7 +31,7 @@ public class TrackingAnalytics : MonoBehaviour {
 			Analytics.CustomEvent("GameStart", 
 				new Dictionary<string, object>() {
 			      { "MissionName", missionName},
-				  { "MissionGameCount", (missionCount == 0)?1:0},
+				  { "MissionGameCount", missionCount},
 			  }
 			);
 		}

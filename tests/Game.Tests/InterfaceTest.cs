@@ -28,23 +28,21 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void SplashAutoLoadsSceneGameBetweenAnOutAndAnInFade() {
+        public void SplashAutoLoadsSceneGameThenTheOverlayFadesOut() {
             Launch("SceneSplash");
             var system = Object.FindObjectOfType<SceneSystem>();
 
             Engine.Run(0.95f);
             Assert.False(system.m_root.activeSelf);
-            // Fading out, the splash still there.
-            Engine.Run(0.3f);
-            Assert.True(system.m_root.activeSelf);
-            Assert.InRange(system.m_canvasGroup.alpha, 0.01f, 0.99f);
             Assert.Null(Object.FindObjectOfType<MenuController>());
-            // Loaded, fading in.
-            Engine.Run(0.5f);
+            // No fade has covered the screen yet, so the load comes at once, then the Out fade.
+            Engine.Run(0.3f);
             Assert.NotNull(Object.FindObjectOfType<MenuController>());
+            Assert.True(system.m_root.activeSelf);
             Assert.InRange(system.m_canvasGroup.alpha, 0.01f, 0.99f);
             Engine.Run(0.5f);
             Assert.Equal(0f, system.m_canvasGroup.alpha);
+            Assert.False(system.m_root.activeSelf);
         }
 
         [Fact]
@@ -61,8 +59,8 @@ namespace Game.Tests {
             Assert.Equal(1, second);
             Assert.False(Object.FindObjectOfType<SceneSystem>().m_root.activeSelf);
 
-            // While fading out already, the transition comes at once.
-            SceneSystem.StartFade(FadeMode.Out);
+            // While covering already, the transition comes at once.
+            SceneSystem.StartFade(FadeMode.In);
             SceneSystem.StartFadeInOut(() => transition++);
             Assert.Equal(1, transition);
         }
@@ -90,8 +88,10 @@ namespace Game.Tests {
             Assert.False(other.enabled);
             Assert.True(Camera.main.enabled);
 
-            // Asked again (a popup over a popup), it still knows which cameras it turned off.
+            // Asked again (a popup over a popup), or for another mode, it still knows which cameras
+            // it turned off.
             BlurSystem.BlurScreen(BlurMode.Normal);
+            BlurSystem.BlurScreen(BlurMode.Dark);
             BlurSystem.BlurStop();
             Assert.True(other.enabled);
             Assert.False(Camera.main.GetComponent<BlurBrightness>().enabled);
@@ -99,7 +99,9 @@ namespace Game.Tests {
 
         [Fact]
         public void ResetPanelResetsAddsCurrencyAndOpensTheMinigame() {
-            Launch();
+            // Through the splash, as the host starts, so the last fade has uncovered the menu.
+            Launch("SceneSplash");
+            Engine.Run(1.6f);
             User.m_currency = 70;
             User.m_gameCounter = 5;
             var menu = Object.FindObjectOfType<MenuController>();
@@ -107,13 +109,18 @@ namespace Game.Tests {
             Click("Confirm");
             Assert.Equal(0, User.m_currency);
 
-            // The old scene stays through the fade out, then SceneGame comes again.
+            // The old scene stays while the overlay covers it, then SceneGame comes again and the
+            // overlay fades out.
+            var fade = Object.FindObjectOfType<SceneSystem>();
             Engine.Run(0.3f);
             Assert.False(menu == null);
+            Assert.InRange(fade.m_canvasGroup.alpha, 0.01f, 0.99f);
             Engine.Run(0.5f);
             Assert.True(menu == null);
             Assert.NotNull(Object.FindObjectOfType<MenuController>());
             Assert.Equal(0, User.m_gameCounter);
+            Engine.Run(0.5f);
+            Assert.False(fade.m_root.activeSelf);
 
             Click("AddCurrency");
             Assert.Equal(5000, User.m_currency);

@@ -70,6 +70,11 @@ namespace Game.Tests {
             Launch();
             ReloadWith(99);
             Assert.Null(GameObject.Find("Minigame"));
+            // A currency update in the menu shows the button and lets it open the minigame.
+            Click("AddCurrency");
+            Click("Minigame");
+            Engine.Run(1.2f);
+            Assert.NotNull(Object.FindObjectOfType<MinigameSystem>());
             ReloadWith(100, 2, 3, 4);
             Assert.NotNull(GameObject.Find("Minigame"));
             ReloadWith(100, 5);

@@ -33,6 +33,20 @@ namespace Game.Tests {
             Engine.Run(1f);
             Assert.True(GameController.Score > score);
 
+            // A pause in the middle of a countdown stops it: play waits for the next Resume.
+            Click("Pause");
+            Click("Resume");
+            Engine.Run(1.02f);
+            Click("Pause");
+            score = GameController.Score;
+            Engine.Run(3f);
+            Assert.Equal("2", countdown.text);
+            Assert.NotNull(GameObject.Find("Paused"));
+            Assert.Equal(score, GameController.Score);
+            Click("Resume");
+            Engine.Run(3.1f);
+            Assert.Equal(1f, Time.timeScale);
+
             // A scene load in the middle of a countdown gives time back.
             Click("Pause");
             Click("Resume");

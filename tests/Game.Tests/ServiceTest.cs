@@ -150,9 +150,9 @@ namespace Game.Tests {
                 NotificationSystem.Publish(new CollectEvent());
             });
 
-            Assert.Contains("Analytics: GameStart MissionName=Mission 16 MissionGameCount=1", first);
+            Assert.Contains("Analytics: GameStart MissionName=Mission 16 MissionGameCount=0", first);
             Assert.Contains("Analytics: GameOver Timer=", first);
-            Assert.Contains("Analytics: GameStart MissionName=Mission 16 MissionGameCount=0", second);
+            Assert.Contains("Analytics: GameStart MissionName=Mission 16 MissionGameCount=1", second);
             Assert.Contains("Analytics: MissionSuccess MissionGameCount=2 MissionName=Mission 16", second);
         }
     }
