@@ -292,33 +292,32 @@ public class Collection : MonoBehaviour
 
                 m_display.SetSetting(skin);
 
-                // Despite the name, true means the user owns the skin.
-                bool locked = Obdevel.Game.User.m_skins.Contains(skin.m_id);
+                bool owned = Obdevel.Game.User.m_skins.Contains(skin.m_id);
 
-                m_locked.SetActive(!locked && skin.m_availability == Availability.Special);
-                m_lockedFacebook.SetActive(!locked && skin.m_availability == Availability.Facebook);
-                m_lockedGame.SetActive(!locked && (skin.m_availability == Availability.PromotedGame || skin.m_availability == Availability.RateGame));
+                m_locked.SetActive(!owned && skin.m_availability == Availability.Special);
+                m_lockedFacebook.SetActive(!owned && skin.m_availability == Availability.Facebook);
+                m_lockedGame.SetActive(!owned && (skin.m_availability == Availability.PromotedGame || skin.m_availability == Availability.RateGame));
                 // MiniGame skins share the paid-lock panel and show an IAP price.
-                m_lockedPay.SetActive(!locked && (skin.m_availability == Availability.Pay || skin.m_availability == Availability.PayCurrency || skin.m_availability == Availability.MiniGame));
+                m_lockedPay.SetActive(!owned && (skin.m_availability == Availability.Pay || skin.m_availability == Availability.PayCurrency || skin.m_availability == Availability.MiniGame));
                 if (m_lockedPayCurrency != null)
                 {
-                    m_lockedPayCurrency.SetActive(!locked && skin.m_availability == Availability.PayCurrency && skin.m_currencyPrice > 0);
+                    m_lockedPayCurrency.SetActive(!owned && skin.m_availability == Availability.PayCurrency && skin.m_currencyPrice > 0);
                 }
                 if (m_buttonPayCurrency != null)
                 {
                     m_buttonPayCurrency.SetEnable(Obdevel.Game.User.m_currency >= skin.m_currencyPrice);
                 }
-                m_play.SetActive(locked);
-                m_share.SetActive(locked);
-                m_shareLocked.SetActive(!locked);
-                m_special.SetActive(!locked && skin.m_availability == Availability.Special);
-                m_infoDownloadGame.SetActive(!locked && skin.m_availability == Availability.PromotedGame);
-                m_infoRateGame.SetActive(!locked && skin.m_availability == Availability.RateGame);
-                m_infoFacebook.SetActive(!locked && skin.m_availability == Availability.Facebook);
+                m_play.SetActive(owned);
+                m_share.SetActive(owned);
+                m_shareLocked.SetActive(!owned);
+                m_special.SetActive(!owned && skin.m_availability == Availability.Special);
+                m_infoDownloadGame.SetActive(!owned && skin.m_availability == Availability.PromotedGame);
+                m_infoRateGame.SetActive(!owned && skin.m_availability == Availability.RateGame);
+                m_infoFacebook.SetActive(!owned && skin.m_availability == Availability.Facebook);
 
                 // These badges are tied to fixed skin ids, not to availability.
-                m_doubleMinigame.SetActive(skin.m_id == 46);
-                m_doubleCurrency.SetActive(skin.m_id == 45);
+                m_doubleMinigame.SetActive(skin.m_id == (int)SpecialSkin.DoubleMinigame);
+                m_doubleCurrency.SetActive(skin.m_id == (int)SpecialSkin.DoubleCurrency);
 
                 if (skin.m_availability == Availability.Pay || skin.m_availability == Availability.PayCurrency || skin.m_availability == Availability.MiniGame)
                 {

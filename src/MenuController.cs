@@ -34,80 +34,80 @@ public class MenuController : MonoBehaviour {
 	/// deaths, 20 gifts and 30 missions.
 	/// </summary>
 	private void CheckSpecialSkin() {
-		if (Obdevel.Game.User.m_skins.Contains (36) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (36) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Fail) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Fail) == false) {
 				if (Obdevel.Game.User.m_minigameFailCount >= 5) {
-					int skin = 36;
+					int skin = (int)SpecialSkin.Fail;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (39) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (39) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Ad) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Ad) == false) {
 				if (Obdevel.Game.User.m_adWatchCount >= 50) {
-					int skin = 39;
+					int skin = (int)SpecialSkin.Ad;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (33) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (33) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Share) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Share) == false) {
 				if (Obdevel.Game.User.m_shareCount >= 5) {
-					int skin = 33;
+					int skin = (int)SpecialSkin.Share;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (40) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (40) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.PlayTime) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.PlayTime) == false) {
 				if (Obdevel.Game.User.m_playTime >= 3000) {
-					int skin = 40;
+					int skin = (int)SpecialSkin.PlayTime;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (35) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (35) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Currency) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Currency) == false) {
 				if (Obdevel.Game.User.m_currencyCount >= 20000) {
-					int skin = 35;
+					int skin = (int)SpecialSkin.Currency;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (37) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (37) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Dead) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Dead) == false) {
 				if (Obdevel.Game.User.m_deadCount >= 200) {
-					int skin = 37;
+					int skin = (int)SpecialSkin.Dead;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (34) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (34) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Gift) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Gift) == false) {
 				if (Obdevel.Game.User.m_giftCounter >= 20) {
-					int skin = 34;
+					int skin = (int)SpecialSkin.Gift;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}
 			}
 		}
 
-		if (Obdevel.Game.User.m_skins.Contains (38) == false) {
-			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains (38) == false) {
+		if (Obdevel.Game.User.m_skins.Contains ((int)SpecialSkin.Mission) == false) {
+			if (Obdevel.Game.User.m_animationSkinUnlocked.Contains ((int)SpecialSkin.Mission) == false) {
 				if (Obdevel.Game.User.m_missionCount >= 30) {
-					int skin = 38;
+					int skin = (int)SpecialSkin.Mission;
 					Obdevel.Game.User.m_animationSkinUnlocked.Add (skin);
 					NotificationSystem.Publish (new NewSkinEvent(SkinUnlockType.Special, skin));
 				}

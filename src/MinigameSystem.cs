@@ -22,7 +22,7 @@ public class MinigameSystem : MonoBehaviour, IPointerDownHandler
     public Transform m_hook;
     public int m_itemCount = 3;
     public float m_hookSpeed = 10f;
-    // A skin within this x distance of the hook when it reaches the ground is caught (twice as far with skin 46).
+    // A skin within this x distance of the hook when it reaches the ground is caught (twice as far with the DoubleMinigame skin).
     public float m_catchDistance = 1f;
 
     private List<MinigameSkin> _skins = new List<MinigameSkin>();

@@ -99,8 +99,8 @@ public class UserData {
         m_currency += p_currency;
         m_currencyCount += p_currency;
 
-        // Owning skin 45 doubles every gain: adding 10 adds 20 to both totals.
-        if (Game.User.m_skins.Contains(45)) {
+        // Owning the DoubleCurrency skin doubles every gain: adding 10 adds 20 to both totals.
+        if (Game.User.m_skins.Contains((int)SpecialSkin.DoubleCurrency)) {
             m_currency += p_currency;
             m_currencyCount += p_currency;
         }
