@@ -35,8 +35,8 @@ public class CurveSnapMesh : MonoBehaviour
 
             // U runs 0..1 along the strip and v is 0 inside, 1 outside. Needs m_length of at least
             // 2.
-            _uvs.Add(new Vector2((float)i / (float)(m_length-1), 0));
-            _uvs.Add(new Vector2((float)i / (float)(m_length-1), 1));
+            _uvs.Add(new Vector2((float)i / (m_length-1), 0));
+            _uvs.Add(new Vector2((float)i / (m_length-1), 1));
 
             // From the second sample on, two triangles join this pair to the previous pair.
             if(_vertices.Count >= 4)

@@ -51,7 +51,7 @@ public class HorizontalScrollSnap : MonoBehaviour,IBeginDragHandler, IEndDragHan
         _lerp = false;
 
         // With one screen there is nothing to scroll, and the position stays 0.
-        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)(_currentScreen) / (float)(_screens - 1) : 0f;
+        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)_currentScreen / (_screens - 1) : 0f;
     }
 
     public void AddChild(GameObject GO)
@@ -68,7 +68,7 @@ public class HorizontalScrollSnap : MonoBehaviour,IBeginDragHandler, IEndDragHan
     {
         DistributePages();
         // As in Start, page n maps to n / (screens - 1). For example page 2 of 5 gives 0.5.
-        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)(_currentScreen) / (float)(_screens - 1) : 0f;
+        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)_currentScreen / (_screens - 1) : 0f;
     }
 	
     private void Update()
@@ -197,7 +197,7 @@ public class HorizontalScrollSnap : MonoBehaviour,IBeginDragHandler, IEndDragHan
             _currentScreen = _screens - 1;
         }
 
-        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)(_currentScreen) / (float)(_screens - 1) : 0f;
+        _scroll_rect.horizontalNormalizedPosition = _screens > 1 ? (float)_currentScreen / (_screens - 1) : 0f;
     }
 
     public void OnValueChanged(Vector2 p_scrollPos)

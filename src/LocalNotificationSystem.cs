@@ -66,7 +66,7 @@ public class LocalNotificationSystem : MonoBehaviour {
 
 		// No reminder is scheduled when the gift is already available.
 		if (GiftSystem.RemainingTime > 0) {
-			System.TimeSpan timeToShow = TimeSpan.FromSeconds ((double)GiftSystem.RemainingTime);
+			System.TimeSpan timeToShow = TimeSpan.FromSeconds (GiftSystem.RemainingTime);
 			LocalNotification.SendNotification (1, timeToShow, string.Empty, LanguageManager.GetStringForKey("notification.gift"));
 		}
 	}

@@ -59,11 +59,11 @@ public class MissionStackDisplay : MonoBehaviour
         Mission mission = Game.User.MissionCurrent;
         // A card is always created, even when there is no current mission; SetMission then gets
         // null.
-        GameObject p1 = (GameObject)(Instantiate(m_prefabMission, Vector3.zero, Quaternion.identity, m_root));
-        MissionDataDisplay p = p1.GetComponent<MissionDataDisplay>();
-        p.SetMission(mission);
-        _missions.Add(p);
-        _stack.Add(p1);
+        GameObject card = Instantiate(m_prefabMission, Vector3.zero, Quaternion.identity, m_root);
+        MissionDataDisplay display = card.GetComponent<MissionDataDisplay>();
+        display.SetMission(mission);
+        _missions.Add(display);
+        _stack.Add(card);
 
         if (m_title != null)
         {
@@ -76,8 +76,8 @@ public class MissionStackDisplay : MonoBehaviour
         // The timer card appears only while a wait is pending and no mission is active.
         if (Game.User.m_nextMissionTimestamp > 0 && m_prefabNextMissionTimer != null && Game.User.MissionCurrent == null)
         {
-            GameObject p3 = (GameObject)(Instantiate(m_prefabNextMissionTimer, Vector3.zero, Quaternion.identity, m_root));
-            _stack.Add(p3);
+            GameObject timerCard = Instantiate(m_prefabNextMissionTimer, Vector3.zero, Quaternion.identity, m_root);
+            _stack.Add(timerCard);
         }
 
     }

@@ -85,20 +85,19 @@ public class MissionSystem : MonoBehaviour
         }
         else
         {
-            int[] towerList = missionNormalTemplate;
             List<MissionData> missionsNormal = Game.Data.m_missions.FindAll(m => m.m_difficulty == 1);
             List<MissionData> missionsHard = Game.Data.m_missions.FindAll(m => m.m_difficulty == 2);
             List<MissionData> missionsExpert = Game.Data.m_missions.FindAll(m => m.m_difficulty == 3);
 
             // A draw already in the stack is discarded and the same slot is drawn again.
-            while (Game.User.m_missionStack.Count < towerList.Length)
+            while (Game.User.m_missionStack.Count < missionNormalTemplate.Length)
             {
                 MissionData mission = null;
-                if (towerList[Game.User.m_missionStack.Count] == 1)
+                if (missionNormalTemplate[Game.User.m_missionStack.Count] == 1)
                 {
                     mission = missionsNormal[UnityEngine.Random.Range(0, missionsNormal.Count)];
                 }
-                else if (towerList[Game.User.m_missionStack.Count] == 2)
+                else if (missionNormalTemplate[Game.User.m_missionStack.Count] == 2)
                 {
                     // Tiers are gated by best score. Below 300 a hard slot gets a normal mission,
                     // and below 600 an expert slot gets a hard one.
@@ -111,7 +110,7 @@ public class MissionSystem : MonoBehaviour
                         mission = missionsHard[UnityEngine.Random.Range(0, missionsHard.Count)];
                     }
                 }
-                else if (towerList[Game.User.m_missionStack.Count] == 3)
+                else if (missionNormalTemplate[Game.User.m_missionStack.Count] == 3)
                 {
                     if (Game.User.m_bestScore < 600)
                     {
@@ -327,10 +326,10 @@ public class MissionSystem : MonoBehaviour
                     {
                         // Publishes only when the whole part changes, e.g. 41.8 to 42.1, and
                         // without sound.
-                        int z = (int)mission.m_progression;
+                        int wholeProgression = (int)mission.m_progression;
                         mission.m_progression += Time.deltaTime * GameController.SpeedCoef * GameController.CoefDistance;
 
-                        if ((int)mission.m_progression != z)
+                        if ((int)mission.m_progression != wholeProgression)
                         {
                             NotificationSystem.Publish(new MissionUpdateEvent(mission, false));
                         }
@@ -353,10 +352,10 @@ public class MissionSystem : MonoBehaviour
                 {
                     if (mission.m_progression < mission.Data.m_goalValue)
                     {
-                        int z = (int)mission.m_progression;
+                        int wholeProgression = (int)mission.m_progression;
                         // Score goals mirror the live score instead of accumulating.
                         mission.m_progression = GameController.Score;
-                        if ((int)mission.m_progression != z)
+                        if ((int)mission.m_progression != wholeProgression)
                         {
                             NotificationSystem.Publish(new MissionUpdateEvent(mission, false));
                         }

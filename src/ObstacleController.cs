@@ -191,21 +191,21 @@ using UnityEngine;
 
 			// Weights are compared cumulatively. With weights 4, 3, 2, 1, 0 the total is 10, and a
 			// roll of 6.5 is above 4 but not above 7, so an Easy pattern is used.
-			float tmpWFinall = m_weightVeryEasy + m_weightEasy + m_weightMedium + m_weightHard + m_weightVeryHard;
-			float tmpRandomSeed = Random.Range(0f, tmpWFinall);
-			if(tmpRandomSeed <= m_weightVeryEasy)
+			float tmpWeightTotal = m_weightVeryEasy + m_weightEasy + m_weightMedium + m_weightHard + m_weightVeryHard;
+			float tmpRoll = Random.Range(0f, tmpWeightTotal);
+			if(tmpRoll <= m_weightVeryEasy)
 			{
 				pattern = _veryEasy[Random.Range(0, _veryEasy.Count)];
 			}
-			else if(tmpRandomSeed <= m_weightVeryEasy+m_weightEasy)
+			else if(tmpRoll <= m_weightVeryEasy+m_weightEasy)
 			{
 				pattern = _easy[Random.Range(0, _easy.Count)];
 			}
-			else if(tmpRandomSeed <= m_weightVeryEasy+m_weightEasy+m_weightMedium)
+			else if(tmpRoll <= m_weightVeryEasy+m_weightEasy+m_weightMedium)
 			{
 				pattern = _medium[Random.Range(0, _medium.Count)];
 			}
-			else if(tmpRandomSeed <= m_weightVeryEasy+m_weightEasy+m_weightMedium+m_weightHard)
+			else if(tmpRoll <= m_weightVeryEasy+m_weightEasy+m_weightMedium+m_weightHard)
 			{
 				pattern = _hard[Random.Range(0, _hard.Count)];
 			}

@@ -9,7 +9,7 @@ public class OffsetStartAnimation : MonoBehaviour
     public Animation m_animation;
     void Start()
     {
-        float p = UnityEngine.Random.Range(0, 1f);
+        float offset = UnityEngine.Random.Range(0, 1f);
 
         if (m_animation == null)
         {
@@ -19,7 +19,7 @@ public class OffsetStartAnimation : MonoBehaviour
         {
             m_animator = GetComponent<Animator>();
         }
-        SetOffset(p);
+        SetOffset(offset);
     }
 
     public void SetOffset(float p_offset)

@@ -76,7 +76,7 @@ public class PauseMenu : MonoBehaviour
             if (m_pauseMenu != null && _pauseMenu == null)
             {
                 NotificationSystem.Publish(new PopupDisplayEvent());
-                _pauseMenu = Instantiate(m_pauseMenu) as GameObject;
+                _pauseMenu = Instantiate(m_pauseMenu);
             }
 
             NotificationSystem.Publish(new PauseEvent(PauseState.Pause));

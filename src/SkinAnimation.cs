@@ -96,8 +96,8 @@ public class SkinAnimation : MonoBehaviour
 
 		if (p_event.m_removeShield)
 		{
-			GameObject tmpSpriteMarkInst = PoolManager.SpawnObject(m_impactSprite, m_shield.transform.position, Quaternion.identity);
-			GameObject tmpEffectInst = PoolManager.SpawnObject(m_impact, m_shield.transform.position, Quaternion.identity);
+			PoolManager.SpawnObject(m_impactSprite, m_shield.transform.position, Quaternion.identity);
+			PoolManager.SpawnObject(m_impact, m_shield.transform.position, Quaternion.identity);
 		}
 	}
 

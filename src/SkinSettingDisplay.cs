@@ -48,7 +48,7 @@ public class SkinSettingDisplay : MonoBehaviour
             _newSkin = !Obdevel.Game.User.m_skins.Contains(_setting.m_id);
             // Unknown state applies only to unowned skins, and only on cells that enable
             // m_displayUnknownState.
-            _unknownState = m_displayUnknownState && _newSkin ? true : false;
+            _unknownState = m_displayUnknownState && _newSkin;
 
             if (m_display != null)
             {

@@ -39,7 +39,7 @@ public class SocialGameSystem : MonoBehaviour
     {
         if(string.IsNullOrEmpty(p_leaderboard))
         {
-            p_leaderboard = "YOUR_LEADERBOARD_ID";
+            p_leaderboard = GPGSIds.leaderboard_best_score;
         }
 
         // Scores are dropped without an error when the user is not signed in.

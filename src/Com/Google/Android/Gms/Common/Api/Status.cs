@@ -1,5 +1,5 @@
 namespace Com.Google.Android.Gms.Common.Api {
-    using stุ = System;
+    using st = System;
     using pab=Com.Google.Android.Gms.Common.Api;
 	
     /// <summary>
@@ -21,7 +21,7 @@ namespace Com.Google.Android.Gms.Common.Api {
 }
 
 namespace Com.Google.Android.Gms.Games.Stats {
-    using stุ = System;
+    using st = System;
     using stat=Com.Google.Android.Gms.Games.Stats;
     using pac=Com.Google.Android.Gms.Common.Api;
 	
